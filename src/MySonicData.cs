@@ -1,0 +1,7 @@
+public class MySonicData
+{
+    public float[] baseJointScale;
+    public float headJointScale;
+    public float[] feetJointScale;
+
+}
