@@ -5,7 +5,7 @@
 using UnityEngine;
 
 public class Building : MonoBehaviour {
-	public enum BuildingType {Roadside = 0, Mountain=1, Risefield=2, Other=3 }
+	public enum BuildingType {Roadside = 0, Mountain=1, Risefield=2, Other=3, Common = Roadside }
 	public BuildingType buildingType;
 	public float distance;
 	public bool noLeft;

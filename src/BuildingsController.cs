@@ -11,7 +11,7 @@ public class BuildingsController : MonoBehaviour
         {
             Town,
             RiseField,
-            Mountains
+            Mountains, Day = Town
         }
 
         public EnvironmentType Type;

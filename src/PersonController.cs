@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class PersonController : MonoBehaviour
 {
-    public enum ViewType { FirstPerson, ThirdPerson };
+    public enum ViewType { FirstPerson, ThirdPerson, FreeFly = ThirdPerson };
 
     public enum PlayerVehicle
     {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class ClassicSanicScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class DemoScenes
+{
+	public static void Register()
+	{
+	}
+}

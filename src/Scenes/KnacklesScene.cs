@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class KnacklesScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class MuseumOfDerpScene
+{
+	public static void Build()
+	{
+	}
+}

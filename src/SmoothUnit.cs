@@ -1,0 +1,33 @@
+/*
+ * Smooths a value that changes every frame: Add records one sample and GetSmoothFloat gives the
+ * average of the last smoothRate samples. Float is the one kind of value it smooths.
+ */
+using System.Collections.Generic;
+using System.Linq;
+
+public class SmoothUnit
+{
+	public enum SmoothUnitType { Float }
+
+	private readonly int smoothRate;
+	private readonly Queue<float> values = new Queue<float>();
+
+	public SmoothUnit(SmoothUnitType type, int smoothRate)
+	{
+		this.smoothRate = smoothRate > 0 ? smoothRate : 1;
+	}
+
+	public void Add(float value)
+	{
+		values.Enqueue(value);
+		while (values.Count > smoothRate)
+		{
+			values.Dequeue();
+		}
+	}
+
+	public float GetSmoothFloat()
+	{
+		return values.Count == 0 ? 0 : values.Average();
+	}
+}

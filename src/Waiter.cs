@@ -1,0 +1,32 @@
+/*
+ * Waits WaitingTime seconds of game time from the moment it is added, then raises OnEnd and
+ * removes itself.
+ */
+using UnityEngine;
+
+public class Waiter : MonoBehaviour
+{
+	public delegate void WaiterEventHandler();
+
+	public event WaiterEventHandler OnEnd;
+
+	public float WaitingTime { get; set; }
+
+	private float waited;
+
+	void Update()
+	{
+		waited += Time.deltaTime;
+		if (waited < WaitingTime)
+		{
+			return;
+		}
+
+		enabled = false;
+		Destroy(this);
+		if (OnEnd != null)
+		{
+			OnEnd();
+		}
+	}
+}

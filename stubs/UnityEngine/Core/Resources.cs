@@ -1,0 +1,27 @@
+// Stand-in for Unity's Resources and TextAsset (engine stand-in: no assets ship, so Load finds nothing; text assets are made in code).
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        public static Object Load(string path)
+        {
+            return null;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly string m_text;
+
+        public TextAsset(string text)
+        {
+            m_text = text;
+        }
+
+        public string text { get { return m_text; } }
+
+        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text); } }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for Unity's SceneManager and Scene (engine stand-in: scenes are the build list registered with Engine.RegisterScene).
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        readonly string m_name;
+        readonly int m_buildIndex;
+
+        internal Scene(string name, int buildIndex)
+        {
+            m_name = name;
+            m_buildIndex = buildIndex;
+        }
+
+        public string name { get { return m_name; } }
+
+        public int buildIndex { get { return m_buildIndex; } }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene()
+        {
+            return new Scene(Engine.activeSceneName, Engine.activeSceneIndex);
+        }
+
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            Engine.RequestLoad(sceneBuildIndex);
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            int index = Engine.SceneIndex(sceneName);
+            if (index < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+            else Engine.RequestLoad(index);
+        }
+    }
+}

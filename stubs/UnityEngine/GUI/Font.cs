@@ -1,0 +1,9 @@
+// Stand-in for Unity's Font (a named placeholder asset: no glyphs are loaded).
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public Font() { }
+        public Font(string name) { this.name = name; }
+    }
+}

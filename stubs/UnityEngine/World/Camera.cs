@@ -1,0 +1,66 @@
+// Stand-in for Unity's Camera and GeometryUtility (camera settings as data and a real view-frustum test; nothing is drawn).
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        // The first enabled camera on an active object tagged "MainCamera".
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in GameObject.All)
+                {
+                    if (!go.activeInHierarchy || !go.CompareTag("MainCamera"))
+                        continue;
+                    Camera camera = go.GetComponent<Camera>();
+                    if (camera != null && camera.enabled)
+                        return camera;
+                }
+                return null;
+            }
+        }
+    }
+
+    public static class GeometryUtility
+    {
+        // The six planes of the camera's view frustum (left, right, bottom, top, near, far), normals
+        // pointing inwards.
+        public static Plane[] CalculateFrustumPlanes(Camera camera)
+        {
+            Transform t = camera.transform;
+            Vector3 pos = t.position, f = t.forward, u = t.up, r = t.right;
+            float halfV = camera.fieldOfView * 0.5f * Mathf.Deg2Rad;
+            float halfH = Mathf.Atan(Mathf.Tan(halfV) * camera.aspect);
+            return new[]
+            {
+                new Plane(r * Mathf.Cos(halfH) + f * Mathf.Sin(halfH), pos),
+                new Plane(-r * Mathf.Cos(halfH) + f * Mathf.Sin(halfH), pos),
+                new Plane(u * Mathf.Cos(halfV) + f * Mathf.Sin(halfV), pos),
+                new Plane(-u * Mathf.Cos(halfV) + f * Mathf.Sin(halfV), pos),
+                new Plane(f, pos + f * camera.nearClipPlane),
+                new Plane(-f, pos + f * camera.farClipPlane),
+            };
+        }
+
+        // True unless the box lies wholly behind one of the planes.
+        public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+        {
+            Vector3 c = bounds.center, e = bounds.extents;
+            foreach (Plane plane in planes)
+            {
+                Vector3 n = plane.normal;
+                Vector3 farthest = new Vector3(c.x + (n.x >= 0 ? e.x : -e.x), c.y + (n.y >= 0 ? e.y : -e.y), c.z + (n.z >= 0 ? e.z : -e.z));
+                if (plane.GetDistanceToPoint(farthest) < 0f)
+                    return false;
+            }
+            return true;
+        }
+    }
+}

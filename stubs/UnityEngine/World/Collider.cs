@@ -1,0 +1,107 @@
+// Stand-in for Unity's Collider and BoxCollider (boxes as data for Physics' raycasts and trigger checks; no collision response).
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+
+        // World-space axis-aligned box around the collider.
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+        // Distance along the ray to the collider's surface, or -1 when missed (or starting inside).
+        internal virtual float Raycast(Ray ray, float maxDistance, out Vector3 normal)
+        {
+            normal = Vector3.zero;
+            return -1f;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        // A new box takes the mesh bounds of the object's MeshFilter (a unit box without one); it is
+        // sized on first use, so a MeshFilter added in the same build step still counts.
+        bool sized;
+        Vector3 m_Center;
+        Vector3 m_Size;
+
+        public Vector3 center
+        {
+            get { EnsureSized(); return m_Center; }
+            set { EnsureSized(); m_Center = value; }
+        }
+
+        public Vector3 size
+        {
+            get { EnsureSized(); return m_Size; }
+            set { EnsureSized(); m_Size = value; }
+        }
+
+        void Awake()
+        {
+            EnsureSized();
+        }
+
+        void EnsureSized()
+        {
+            if (sized)
+                return;
+            sized = true;
+            MeshFilter filter = GetComponent<MeshFilter>();
+            if (filter != null && filter.sharedMesh != null)
+            {
+                m_Center = filter.sharedMesh.bounds.center;
+                m_Size = filter.sharedMesh.bounds.size;
+            }
+            else
+            {
+                m_Center = Vector3.zero;
+                m_Size = Vector3.one;
+            }
+        }
+
+        public override Bounds bounds { get { return Physics.WorldBounds(transform, center, size); } }
+
+        // Slab test in the box's local space. The ray's end points are carried into local space, so
+        // the ray parameter stays the world distance.
+        internal override float Raycast(Ray ray, float maxDistance, out Vector3 normal)
+        {
+            normal = Vector3.zero;
+            Vector3 lo = transform.InverseTransformPoint(ray.origin);
+            Vector3 ld = transform.InverseTransformPoint(ray.origin + ray.direction) - lo;
+            Vector3 lmin = center - size * 0.5f, lmax = center + size * 0.5f;
+            float[] o = { lo.x, lo.y, lo.z }, d = { ld.x, ld.y, ld.z };
+            float[] min = { lmin.x, lmin.y, lmin.z }, max = { lmax.x, lmax.y, lmax.z };
+            float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
+            int hitAxis = -1;
+            float hitSign = 0f;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                if (Mathf.Abs(d[axis]) < 1e-8f)
+                {
+                    if (o[axis] < min[axis] || o[axis] > max[axis])
+                        return -1f;
+                    continue;
+                }
+                // Entering through the min face when moving up the axis, else through the max face.
+                float sign = d[axis] > 0f ? -1f : 1f;
+                float t1 = ((d[axis] > 0f ? min[axis] : max[axis]) - o[axis]) / d[axis];
+                float t2 = ((d[axis] > 0f ? max[axis] : min[axis]) - o[axis]) / d[axis];
+                if (t1 > tMin)
+                {
+                    tMin = t1;
+                    hitAxis = axis;
+                    hitSign = sign;
+                }
+                tMax = Mathf.Min(tMax, t2);
+            }
+            if (tMin > tMax || tMin < 0f || tMin > maxDistance || hitAxis < 0)
+                return -1f;
+            Vector3 local = new Vector3(hitAxis == 0 ? hitSign : 0f, hitAxis == 1 ? hitSign : 0f, hitAxis == 2 ? hitSign : 0f);
+            normal = transform.TransformDirection(local).normalized;
+            return tMin;
+        }
+    }
+}

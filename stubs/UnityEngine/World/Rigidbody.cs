@@ -1,0 +1,34 @@
+// Stand-in for Unity's Rigidbody (data plus gravity and velocity moving non-kinematic bodies in Physics.Step; no collision response).
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public float mass { get; set; } = 1f;
+        public Vector3 velocity { get; set; }
+
+        // Forces added since the last physics step (ForceMode.Force).
+        internal Vector3 pendingForce;
+
+        public void AddForce(Vector3 force)
+        {
+            pendingForce += force;
+        }
+
+        internal void Integrate(float dt)
+        {
+            if (isKinematic)
+            {
+                pendingForce = Vector3.zero;
+                return;
+            }
+            Vector3 v = velocity + pendingForce / mass * dt;
+            if (useGravity)
+                v += Physics.gravity * dt;
+            pendingForce = Vector3.zero;
+            velocity = v;
+            transform.position += v * dt;
+        }
+    }
+}
