@@ -1114,7 +1114,8 @@ public class PersonController : MonoBehaviour
 
         Waiter waiter = gameObject.AddComponent<Waiter>();
         waiter.WaitingTime = RebirthTime;
-        waiter.OnEnd += () => { rebirth = false; };
+        blink.Blinking = true;
+        waiter.OnEnd += () => { rebirth = false; blink.Blinking = false; };
     }
 
     private void ShowRebirthEffect()

@@ -143,6 +143,12 @@ public class LTDescr
         updateNow();
     }
 
+    // What a logged descriptor shows.
+    public override string ToString()
+    {
+        return "id:" + id + " passed:" + passed + " time:" + time + " paused:" + paused;
+    }
+
     // Robert Penner's easing equations on a 0..1 ratio.
     static float Ease(LeanTweenType type, float t)
     {
