@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -27,7 +28,7 @@ public static class Program
                 case "release": Input.SetKeyHeld(Enum.Parse<KeyCode>(arg), false); Engine.Step(); break;
                 case "swipe": Swipe(arg); break;
                 case "mouse": Input.QueueMouseClick(int.Parse(arg), new Vector2(Screen.width / 2f, Screen.height / 2f)); Engine.Run(0.1f); break;
-                case "tap": Console.WriteLine(Tap(arg) ? "tapped " + arg : "nothing to tap named " + arg); Engine.Step(); break;
+                case "tap": Console.WriteLine(Tap(arg) ? "tapped " + arg : "nothing to tap named " + arg); Engine.Run(0.1f); break;
                 case "slide": Slide(arg); Engine.Step(); break;
                 case "screen": PrintScreen(); break;
                 case "show": Show(arg); break;
@@ -48,14 +49,14 @@ public static class Program
 
     static bool Tap(string name)
     {
-        foreach (var record in GUI.LastFrame)
-        {
-            if (record.kind == "Button" && (record.text == name || record.image == name))
-            {
-                GUI.QueueTap(record.screenRect.center);
-                return true;
-            }
-        }
+        // A button by caption or texture, else a label by its text (a tap where the text is drawn).
+        foreach (var kind in new[] { "Button", "Label" })
+            foreach (var record in GUI.LastFrame)
+                if (record.kind == kind && (record.text == name || record.image == name))
+                {
+                    GUI.QueueTap(record.screenRect.center);
+                    return true;
+                }
         var target = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         if (target == null) return false;
         var button = target.GetComponent<Button>();
@@ -66,7 +67,7 @@ public static class Program
         else if (trigger == null) return false;
         if (trigger != null)
             foreach (var entry in trigger.triggers.Where(e => e.eventID == EventTriggerType.PointerClick))
-                entry.callback.Invoke(new PointerEventData(EventSystem.current));
+                entry.callback.Invoke(new PointerEventData(null));
         return true;
     }
 
@@ -93,18 +94,20 @@ public static class Program
             Console.WriteLine("  Slider " + slider.name + ": " + slider.value.ToString("0.00"));
         foreach (var toggle in Object.FindObjectsOfType<Toggle>())
             Console.WriteLine("  Toggle " + toggle.name + ": " + (toggle.isOn ? "on" : "off"));
-        foreach (var source in Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip != null))
-            Console.WriteLine("  playing: " + source.clip.name + " on " + source.name);
+        foreach (var source in Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying))
+            Console.WriteLine("  playing: " + (source.clip != null ? source.clip.name : "a one-shot") + " on " + source.name + (source.mute ? " (muted)" : ""));
     }
 
     static void Show(string name)
     {
-        var go = Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+        var go = Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).Where(g => g.name == name).OrderBy(g => !g.activeInHierarchy).FirstOrDefault();
         if (go == null) { Console.WriteLine("no object named " + name); return; }
         var t = go.transform;
         var renderer = go.GetComponent<Renderer>();
-        Console.WriteLine(string.Format("{0}: active {1}, position {2}, rotation {3}, scale {4}{5}", name, go.activeInHierarchy,
+        var animator = go.GetComponent<Animator>();
+        Console.WriteLine(string.Format("{0}: active {1}, position {2}, rotation {3}, scale {4}{5}{6}", name, go.activeInHierarchy,
             t.position, t.eulerAngles, t.localScale,
-            renderer != null ? ", renderer " + (renderer.enabled ? "on" : "off") + ", colour " + renderer.sharedMaterial?.color : ""));
+            renderer != null ? ", renderer " + (renderer.enabled ? "on" : "off") + ", colour " + renderer.sharedMaterial?.color : "",
+            animator != null ? ", animator state " + animator.GetCurrentAnimatorStateInfo(0) + ", speed " + animator.speed : ""));
     }
 }

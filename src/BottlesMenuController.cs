@@ -241,6 +241,9 @@ public class BottlesMenuController : MonoBehaviour
 		                                                                                                   		UpgradeEverythingButtonId4
 																									   }),
 		                                                        this.seriesInfo, handleTap);
+		GUI.BeginGroup(new Rect(0, Tools.ScaleScalar(YPos - 80.0f), Screen.width, Screen.height));
+		YPos += GetComponent<MenuScreen>().DisplayButtonsSeries("Free Rngs", BottlesButton.Instance.GetNonBoughtButtonsById(new List<string>() { LikeOnFacebookButtonId, FollowOnTwitterButtonId, SubscribeOnYoutubeButtonId }), this.seriesInfo, handleTap);
+		GUI.EndGroup();
 		GUI.EndGroup();
 	}
 		

@@ -67,6 +67,11 @@ public class LocationMenuController : MonoBehaviour
 	private static void RunLocation(int index)
 	{
 		SelectModeSceneController.Instance.SetUiType(SelectModeSceneController.UIType.MainMenu);
+		if (!GetLocked(index))
+		{
+			PlayerPrefs.SetInt("GameMode", index);
+			Application.LoadLevel(1);
+		}
 	}
 					
 	private void DisplayLocations(bool handleTap)

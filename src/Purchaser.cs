@@ -9,8 +9,8 @@ using System.Linq;
 public class Purchaser : MonoBehaviour, IStoreListener
 {
 
-    private static IStoreController m_StoreController;          // The Unity Purchasing system.
-    private static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
+    private IStoreController m_StoreController;          // The Unity Purchasing system.
+    private IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
     private ConfigurationBuilder m_builder;
     private IStoreController m_controller;                          // The Unity Purchasing system.
     private IExtensionProvider m_extensions;                        // The store-specific Purchasing subsystems.

@@ -131,6 +131,10 @@ public class StoreMenuController : MonoBehaviour {
         AudioController.ButtonSound(Tools.ScaleRect(bottlesIconRect, false, false), string.Empty, bottleIconStyle);
 
 
+        if (AudioController.ButtonSound(Tools.ScaleRect(getBottlesButtonRect, true, false), "Get Rings")) {
+            SelectModeSceneController.Instance.SetUiType(SelectModeSceneController.UIType.BottlesMenu);
+        }
+
         if (AudioController.ButtonSound(Tools.ScaleRect(backButtonRect, true, false), "Back")) {
             StoreButton.Instance.UncheckAll();
             SelectModeSceneController.Instance.SetUiType(SelectModeSceneController.UIType.MainMenu);

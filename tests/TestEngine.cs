@@ -10,6 +10,8 @@ public abstract class EngineTest : IDisposable
 {
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "sanic-tests-" + Guid.NewGuid().ToString("N"));
 
+	readonly Action<string> logHandler = Engine.LogHandler;
+
 	protected EngineTest()
 	{
 		Directory.CreateDirectory(dataPath);
@@ -22,6 +24,7 @@ public abstract class EngineTest : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
+		Engine.LogHandler = logHandler;
 		Directory.Delete(dataPath, true);
 	}
 }
