@@ -72,7 +72,7 @@ public class BuildingsController : MonoBehaviour
 
     public static void RemoveOccupiedParts(int startAt, int count)
     {
-        for (int i = 0; i != count; i++)
+        for (int i = 0; i < count; i++)
         {
             Instance.occupiedParts.Remove(i + startAt);
         }

@@ -132,6 +132,7 @@ public class GameController : MonoBehaviour
 			UIController.Instance.SetUiType (UIController.UIType.InGame);
 				
 			RenderSettings.skybox = Mode == GameMode.Normal ? normalSkybox : survivalSkybox;
+			foreach (SurvivalObject survivalObject in FindObjectsOfType<SurvivalObject>()) survivalObject.SetTexture(Mode);
 				
 			ObjectsPool.Instance.Restart ();
 			

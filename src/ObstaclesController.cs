@@ -1025,7 +1025,7 @@ public class ObstaclesController : MonoBehaviour
 	    
 	    //
 	    
-	    for (int i = 0; i != count; i++)
+	    for (int i = 0; i < count; i++)
 	    {
 		    Instance.noObstaclesParts.Add(i + startAt);
 	    }

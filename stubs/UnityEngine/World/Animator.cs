@@ -36,6 +36,9 @@ namespace UnityEngine
         {
             return this.name != null && (name == this.name || name == "Base Layer." + this.name);
         }
+
+        // The state's name, for the host to print.
+        public override string ToString() { return name ?? ""; }
     }
 
     public class Animator : Behaviour

@@ -3,6 +3,14 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
+        // Every collider made, in creation order: Physics looks through these rather than every object.
+        internal static readonly System.Collections.Generic.List<Collider> all = new System.Collections.Generic.List<Collider>();
+
+        public Collider()
+        {
+            all.Add(this);
+        }
+
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
@@ -16,6 +24,12 @@ namespace UnityEngine
         {
             normal = Vector3.zero;
             return -1f;
+        }
+
+        // Whether the two colliders overlap: their world boxes (oriented boxes for two BoxColliders).
+        internal virtual bool Overlaps(Collider other)
+        {
+            return bounds.Intersects(other.bounds);
         }
     }
 
@@ -63,6 +77,41 @@ namespace UnityEngine
         }
 
         public override Bounds bounds { get { return Physics.WorldBounds(transform, center, size); } }
+
+        // Separating axis test of the two oriented boxes (their faces' normals and the cross products of their edges).
+        internal override bool Overlaps(Collider other)
+        {
+            BoxCollider box = other as BoxCollider;
+            if (box == null)
+                return base.Overlaps(other);
+            Vector3[] a = HalfAxes(), b = box.HalfAxes();
+            Vector3 d = box.transform.TransformPoint(box.center) - transform.TransformPoint(center);
+            var axes = new System.Collections.Generic.List<Vector3>(a);
+            axes.AddRange(b);
+            foreach (Vector3 u in a)
+                foreach (Vector3 v in b)
+                    axes.Add(Vector3.Cross(u, v));
+            foreach (Vector3 axis in axes)
+            {
+                if (axis.sqrMagnitude < 1e-8f)
+                    continue;
+                Vector3 l = axis.normalized;
+                float reach = 0f;
+                for (int k = 0; k < 3; k++)
+                    reach += Mathf.Abs(Vector3.Dot(a[k], l)) + Mathf.Abs(Vector3.Dot(b[k], l));
+                if (Mathf.Abs(Vector3.Dot(d, l)) > reach)
+                    return false;
+            }
+            return true;
+        }
+
+        // The box's three half edges in world space.
+        Vector3[] HalfAxes()
+        {
+            Quaternion r = transform.rotation;
+            Vector3 half = Vector3.Scale(size * 0.5f, transform.lossyScale);
+            return new[] { r * new Vector3(half.x, 0f, 0f), r * new Vector3(0f, half.y, 0f), r * new Vector3(0f, 0f, half.z) };
+        }
 
         // Slab test in the box's local space. The ray's end points are carried into local space, so
         // the ray parameter stays the world distance.

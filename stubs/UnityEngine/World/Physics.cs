@@ -1,4 +1,4 @@
-// Stand-in for Unity's Physics and RaycastHit (raycasts against box colliders; each frame Step moves falling bodies and sends OnTriggerEnter/OnTriggerExit for overlapping world boxes).
+// Stand-in for Unity's Physics and RaycastHit (raycasts against box colliders; each frame Step moves falling bodies and sends OnTriggerEnter/OnTriggerExit for overlapping boxes).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -63,14 +63,9 @@ namespace UnityEngine
         static List<Collider> LiveColliders()
         {
             List<Collider> colliders = new List<Collider>();
-            foreach (GameObject go in GameObject.All)
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                foreach (Collider c in go.GetComponents<Collider>())
-                    if (c.enabled)
-                        colliders.Add(c);
-            }
+            foreach (Collider c in Collider.all)
+                if (!c.destroyed && c.enabled && c.gameObject.activeInHierarchy)
+                    colliders.Add(c);
             return colliders;
         }
 
@@ -94,11 +89,11 @@ namespace UnityEngine
         internal static void Step()
         {
             float dt = Time.deltaTime;
-            foreach (GameObject go in GameObject.All)
+            Collider.all.RemoveAll(c => c.destroyed);
+            Rigidbody.all.RemoveAll(b => b.destroyed);
+            foreach (Rigidbody body in Rigidbody.all.ToArray())
             {
-                if (!go.activeInHierarchy)
-                    continue;
-                foreach (Rigidbody body in go.GetComponents<Rigidbody>())
+                if (body.gameObject.activeInHierarchy)
                     body.Integrate(dt);
             }
 
@@ -123,7 +118,7 @@ namespace UnityEngine
                         continue;
                     if (!colliders[i].isTrigger && !colliders[j].isTrigger)
                         continue;
-                    if (boxes[i].Intersects(boxes[j]))
+                    if (boxes[i].Intersects(boxes[j]) && colliders[i].Overlaps(colliders[j]))
                         now.Add(new KeyValuePair<Collider, Collider>(colliders[i], colliders[j]));
                 }
             }

@@ -3,6 +3,14 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
+        // Every body made, in creation order (Physics moves these).
+        internal static readonly System.Collections.Generic.List<Rigidbody> all = new System.Collections.Generic.List<Rigidbody>();
+
+        public Rigidbody()
+        {
+            all.Add(this);
+        }
+
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;

@@ -1,0 +1,273 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Scenes 2-4: the museum (D1-D4), the customizer (C1) and Knackles (K1), through the scenes as built.
+public class MuseumTests : EngineTest
+{
+	static MuseumOfDerpManager Museum()
+	{
+		Engine.LoadScene("MuseumOfDerp");
+		Engine.Step();
+		return MuseumOfDerpManager.Instance;
+	}
+
+	static void Tap(string button)
+	{
+		GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+		Engine.Step();
+	}
+
+	static AudioSource Source(string name) { return GameObject.Find(name).GetComponent<AudioSource>(); }
+	static string Scene() { return SceneManager.GetActiveScene().name; }
+	static IEnumerable<Transform> Joints(Character c) { return c.armsJNT.Concat(c.legsJNT).Append(c.headJNT); }
+
+	[Theory]
+	[InlineData("", true, "SanicClassicRunner FutureSanic SanicRunner")]
+	[InlineData("", false, "FutureSanic SanicClassicRunner SanicRunner")]
+	[InlineData("RetardedFriends", true, "SanicClassicRunner FutureSanic Sanichu Sanichu_G Sanichu_Sphere SanicRunner")]
+	[InlineData("TailsDollActive RetardedFriends DankeyKang", false, "DankeyKang Sanichu_Sphere Sanichu_G Sanichu TailsDollsPrefab FutureSanic SanicClassicRunner SanicRunner")]
+	public void D1_BrowsingSkipsLockedModelsBothWaysAndSavesTheChoice(string unlocked, bool next, string expected)
+	{
+		foreach (string key in unlocked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
+			PlayerPrefs.SetInt(key, 1);
+		var manager = Museum();
+		var seen = new List<string>();
+		foreach (string _ in expected.Split(' '))
+		{
+			Tap(next ? "Next" : "Previous");
+			seen.Add(manager.SanicModel.Single(m => m.activeSelf).name);
+			Assert.Equal(seen.Last(), manager.SanicModel[PlayerPrefs.GetInt("CurrentDerpModel")].name);
+		}
+		Assert.Equal(expected, string.Join(" ", seen));
+	}
+
+	[Fact]
+	public void D2_MovesPlayWithSoundsAndTheControlsSetSpeedPauseAndMute()
+	{
+		PlayerPrefs.SetInt("TailsDollActive", 1);
+		var manager = Museum();
+		var animator = GameObject.Find("SanicRunner_model").GetComponent<Animator>();
+		Assert.False(manager.soundsSource.isPlaying);
+		foreach (var (button, state) in new[] { ("Jump", "jump"), ("Slide", "bend"), ("Fall", "fallBoth") })
+		{
+			Tap(button);
+			Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName(state));
+			Assert.True(manager.soundsSource.isPlaying);
+		}
+		GameObject.Find("speedSliderAnim").GetComponent<Slider>().value = 0.25f;
+		Assert.Equal(0.5f, animator.speed);
+
+		var label = GameObject.Find("PlayButtonLabel").GetComponent<Text>();
+		Tap("PlayButton");
+		Assert.Equal(("|>", 0f), (label.text, Time.timeScale));
+		Tap("PlayButton");
+		Assert.Equal(("||", 1f), (label.text, Time.timeScale));
+		Tap("muteMusicButton");
+		Assert.True(Source("UIAudioSource").mute && Source("GangstaUIAudioSource").mute);
+		Tap("muteMusicButton");
+		Assert.True(!Source("UIAudioSource").mute && Source("GangstaUIAudioSource").mute);
+
+		// The Tails Doll has legacy clips instead of an Animator.
+		Tap("Next"); Tap("Next"); Tap("Next");
+		Tap("Jump");
+		Assert.True(GameObject.Find("TailsDollsPrefab_model").GetComponent<Animation>().IsPlaying("jump"));
+	}
+
+	[Fact]
+	public void D3_SwagRingsFogAndBackSavesTheAccessoriesForTheNextVisit()
+	{
+		PlayerPrefs.SetInt("MakeMySwag", 1);
+		var manager = Museum();
+		Assert.True(manager.ObeyHat.interactable && manager.PixelGlasses.interactable && manager.gangsta.interactable);
+		Tap("ObeyHat");
+
+		Tap("DropRings");
+		var ring = GameObject.Find("Ring(Clone)");
+		Assert.True(manager.soundsSource.isPlaying);
+		Engine.Run(4.5f);
+		Assert.True(ring.transform.localScale.x < 0.1f);
+		Engine.Run(1.6f);
+		Assert.True(ring == null);
+
+		var fog = RenderSettings.fogColor;
+		Tap("Fog");
+		Assert.NotEqual(fog, RenderSettings.fogColor);
+		Assert.Equal(RenderSettings.fogColor, Camera.main.backgroundColor);
+		Engine.Run(1f);
+		Assert.Equal(RenderSettings.fogColor, GameObject.Find("Plane").GetComponent<Renderer>().sharedMaterial.color);
+
+		Tap("Back");
+		Assert.Equal(("Menu", 1, 0), (Scene(), PlayerPrefs.GetInt("ObeyHat_Modern"), PlayerPrefs.GetInt("PixelGlass_Modern")));
+		Assert.True(Museum().SanicModel[0].GetComponent<Character>().ObeyHat.activeSelf);
+		Assert.False(Source("GangstaUIAudioSource").mute);
+		Tap("ClassicSanic");
+		Assert.Equal("ClassicSanic", Scene());
+	}
+
+	[Fact]
+	public void D3_AccessoryButtonsStayLockedWithoutMakeMySwag()
+	{
+		var manager = Museum();
+		Assert.False(manager.ObeyHat.interactable || manager.PixelGlasses.interactable || manager.gangsta.interactable);
+	}
+
+	// The accessory track plays, and the background one is muted, exactly while the shown model wears one.
+	[Theory]
+	[InlineData("ObeyHat")]
+	[InlineData("PixelGlasses")]
+	[InlineData("gangsta")]
+	public void D3_DankMusicPlaysWhileTheShownModelWearsAnAccessory(string button)
+	{
+		PlayerPrefs.SetInt("MakeMySwag", 1);
+		Museum();
+		bool Dank() { Assert.NotEqual(Source("UIAudioSource").mute, Source("GangstaUIAudioSource").mute); return Source("UIAudioSource").mute; }
+		Assert.False(Dank());
+		Tap(button);
+		Assert.True(Dank());
+		Tap("Next");
+		Assert.False(Dank());
+		Tap("Previous");
+		Assert.True(Dank());
+		Tap(button);
+		Assert.False(Dank());
+	}
+
+	[Fact]
+	public void D4_MorphsScaleTheJointsOverTimeRestoreAndLoadBringThemBack()
+	{
+		var manager = Museum();
+		var runner = GameObject.Find("SanicRunner").GetComponent<Character>();
+		Tap("MorphHead"); Tap("MorphArms"); Tap("MorphLegs");
+		Assert.True(manager.soundsSource.isPlaying);
+		float half = runner.headJNT.localScale.x;
+		Engine.Run(1f);
+		float[] morphed = Joints(runner).Select(j => j.localScale.x).ToArray();
+		Assert.NotEqual(half, morphed.Last());
+		Assert.All(Joints(runner), j => Assert.Equal(j.localScale.x, j.localScale.y));
+		Assert.Contains(morphed, s => s != 1f);
+
+		Tap("Back");
+		runner = Museum().SanicModel[0].GetComponent<Character>();
+		Assert.Equal(morphed, Joints(runner).Select(j => j.localScale.x));
+		Tap("RestoreSanic");
+		Assert.All(Joints(runner), j => Assert.Equal(Vector3.one, j.localScale));
+		Tap("LoadSanic");
+		Assert.Equal(morphed, Joints(runner).Select(j => j.localScale.x));
+	}
+
+	// What the museum saves for each runner is what its Character loads in the run (same keys).
+	[Theory]
+	[InlineData(0, "SanicRunner")]
+	[InlineData(1, "SanicClassicRunner")]
+	[InlineData(2, "FutureSanic")]
+	public void D4_SavedJointsAndAccessoriesLoadOnTheRunnerInMainScene(int nexts, string model)
+	{
+		PlayerPrefs.SetInt("MakeMySwag", 1);
+		Museum();
+		for (int i = 0; i < nexts; i++)
+			Tap("Next");
+		Tap("MorphHead"); Tap("MorphArms"); Tap("MorphLegs"); Tap("ObeyHat");
+		Engine.Run(1f);
+		float[] saved = Joints(GameObject.Find(model).GetComponent<Character>()).Select(j => j.localScale.x).ToArray();
+		Tap("Back");
+
+		Engine.ClearScenes();
+		Engine.RegisterScene("MainScene", () =>
+		{
+			SceneList.Add<PersonController>("Person").enabled = false;
+			MainScenePrefabs.Character(model + "(Clone)", null);
+		});
+		Engine.LoadScene("MainScene");
+		Engine.Step();
+		var character = GameObject.Find(model + "(Clone)").GetComponent<Character>();
+		Assert.Equal(saved, Joints(character).Select(j => j.localScale.x));
+		Assert.True(character.ObeyHat.activeSelf && !character.PixGlasses.activeSelf && PersonController.Instance.personHat);
+	}
+
+	[Fact]
+	public void C1_ShufflesEaseTheFigureResetEasesBackAndBothAreSaved()
+	{
+		Engine.LoadScene("ClassicSanic");
+		Engine.Step();
+		var head = GameObject.Find("Head_JNT").transform;
+		var headRotation = head.rotation;
+		var music = GameObject.Find("music").GetComponent<AudioSource>();
+		foreach (string button in new[] { "Shuffle", "ShuffleHead", "ShuffleFeet", "ShuffleColor", "ShuffleEyeColor", "ShuffleBGColor", "ShuffleEyes" })
+			Tap(button);
+		Engine.Run(4f);
+		var shuffle = Object.FindObjectOfType<ShuffleJointSize>();
+		void Eased()
+		{
+			for (int i = 0; i < shuffle.joints.Length; i++)
+				Assert.Equal(shuffle.jointTargetScale[i], shuffle.joints[i].localScale.x, 2);
+			for (int i = 0; i < shuffle.feetJoints.Length; i++)
+				Assert.Equal(shuffle.feetJointsTargetScale[i], shuffle.feetJoints[i].localScale.x, 2);
+			Assert.Equal(shuffle.headJointTargetScale, shuffle.headJoint.localScale.x, 2);
+			Assert.Equal(shuffle.sonicTargetColor.r, shuffle.GetSonicColor().r, 2);
+		}
+		Eased();
+		Assert.Contains(shuffle.jointTargetScale, s => s != 1f);
+		Assert.NotEqual(Color.white, shuffle.sonicTargetColor);
+		Assert.Equal(shuffle.bgTargetColor.g, shuffle.bgMat.color.g, 2);
+		Assert.Equal(shuffle.sonicEyeRenderer.material.color, shuffle.sonicEyeRenderer2.material.color);
+		Assert.NotEqual(1f, music.pitch);
+		Assert.NotEqual(headRotation, head.rotation);
+		var (head0, joints0, feet0, color0) = (shuffle.headJointTargetScale, shuffle.jointTargetScale.ToArray(), shuffle.feetJointsTargetScale.ToArray(), shuffle.sonicTargetColor);
+
+		Engine.Reset();
+		Engine.LoadScene("ClassicSanic");
+		Engine.Step();
+		shuffle = Object.FindObjectOfType<ShuffleJointSize>();
+		Assert.Equal((head0, color0), (shuffle.headJointTargetScale, shuffle.sonicTargetColor));
+		Assert.Equal(joints0.Concat(feet0), shuffle.jointTargetScale.Concat(shuffle.feetJointsTargetScale));
+		Engine.Run(4f);
+		Eased();
+		Tap("ResetSonic");
+		Engine.Run(4f);
+		Assert.True(shuffle.jointTargetScale.All(s => s == 1f) && shuffle.sonicTargetColor == Color.white);
+		Eased();
+		Tap("goBack");
+		Assert.Equal("Menu", Scene());
+	}
+
+	[Fact]
+	public void K1_MouseAndStateChangesPickMovesAndIdleSoundsPlay()
+	{
+		Engine.LoadScene("Knackles");
+		Engine.Step();
+		var animator = GameObject.Find("Knackles").GetComponent<Animator>();
+		string[] moves = { "Walk", "RotRandom", "RotCasual" };
+		void Clear() { foreach (string m in moves) animator.SetInteger(m, 0); animator.SetInteger("HeadRot", 2); animator.SetInteger("JawMov", 2); }
+		int Moves() { return moves.Sum(m => animator.GetInteger(m)); }
+
+		Clear();
+		Input.QueueMouseClick(0, Vector2.zero);
+		Engine.Step();
+		Assert.Equal((1, 2, 2), (Moves(), animator.GetInteger("HeadRot"), animator.GetInteger("JawMov")));
+		Input.QueueMouseClick(1, Vector2.zero);
+		Engine.Run(0.1f);
+		Assert.True(animator.GetInteger("HeadRot") != 2 || animator.GetInteger("JawMov") != 2 || animator.GetCurrentAnimatorStateInfo(0).IsName("Jump"));
+
+		// Entering Idle and leaving Walk each pick a new movement.
+		Clear();
+		animator.Play("Idle");
+		Engine.Step();
+		Assert.Equal(1, Moves());
+		animator.Play("Walk");
+		Engine.Step();
+		Clear();
+		animator.Play("RotCasual");
+		Engine.Step();
+		Assert.Equal(1, Moves());
+
+		var source = GameObject.Find("Knackles").GetComponent<AudioSource>();
+		bool played = false;
+		for (int i = 0; i < 9 * 30; i++, Engine.Step())
+			played |= source.isPlaying;
+		Assert.True(played);
+	}
+}
