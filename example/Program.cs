@@ -105,9 +105,11 @@ public static class Program
         var t = go.transform;
         var renderer = go.GetComponent<Renderer>();
         var animator = go.GetComponent<Animator>();
-        Console.WriteLine(string.Format("{0}: active {1}, position {2}, rotation {3}, scale {4}{5}{6}", name, go.activeInHierarchy,
+        var camera = go.GetComponent<Camera>();
+        Console.WriteLine(string.Format("{0}: active {1}, position {2}, rotation {3}, scale {4}{5}{6}{7}", name, go.activeInHierarchy,
             t.position, t.eulerAngles, t.localScale,
             renderer != null ? ", renderer " + (renderer.enabled ? "on" : "off") + ", colour " + renderer.sharedMaterial?.color : "",
-            animator != null ? ", animator state " + animator.GetCurrentAnimatorStateInfo(0) + ", speed " + animator.speed : ""));
+            animator != null ? ", animator state " + animator.GetCurrentAnimatorStateInfo(0) + ", speed " + animator.speed : "",
+            camera != null ? ", camera " + (camera.enabled ? "on" : "off") : ""));
     }
 }
