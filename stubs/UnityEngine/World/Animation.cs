@@ -1,5 +1,4 @@
 // Stand-in for Unity's legacy Animation, AnimationState and AnimationClip (clips are named lengths; a playing state's time runs with Time.deltaTime x speed and it stops at the clip's end; nothing moves).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,31 +19,17 @@ namespace UnityEngine
         internal Animation owner;
         internal bool playing;
 
-        public AnimationClip clip { get; internal set; }
-        public string name { get; set; }
+        internal AnimationClip clip;
+        internal string name;
+        internal float time;
+
         public float speed { get; set; } = 1f;
-        public float time { get; set; }
         public float length { get { return clip != null ? clip.length : 0f; } }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
-
-        public bool enabled
-        {
-            get { return playing; }
-            set { playing = value; }
-        }
     }
 
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         List<AnimationState> m_States = new List<AnimationState>();
-
-        // The default clip (Play() plays it).
-        public AnimationClip clip { get; set; }
 
         // After Instantiate the copy still lists the original's states; it takes its own copies first.
         List<AnimationState> states
@@ -64,8 +49,6 @@ namespace UnityEngine
 
         public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 
-        public bool isPlaying { get { return states.Exists(s => s.playing); } }
-
         public bool IsPlaying(string name)
         {
             AnimationState state = this[name];
@@ -76,11 +59,6 @@ namespace UnityEngine
         {
             states.RemoveAll(s => s.name == newName);
             states.Add(new AnimationState { owner = this, clip = clip, name = newName });
-        }
-
-        public bool Play()
-        {
-            return clip != null && Play(clip.name);
         }
 
         // Stops the other states; a state already playing goes on without rewinding.
@@ -101,11 +79,6 @@ namespace UnityEngine
         public void CrossFade(string animation)
         {
             Play(animation);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<AnimationState>(states).GetEnumerator();
         }
 
         void Update()

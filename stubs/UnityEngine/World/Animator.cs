@@ -27,11 +27,6 @@ namespace UnityEngine
     {
         internal string name;
 
-        public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
-        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
-        public float length { get; internal set; }
-        public float normalizedTime { get; internal set; }
-
         public bool IsName(string name)
         {
             return this.name != null && (name == this.name || name == "Base Layer." + this.name);
@@ -56,7 +51,6 @@ namespace UnityEngine
             public List<State> states = new List<State>();
             public Dictionary<string, bool> bools = new Dictionary<string, bool>();
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
             public List<string> triggers = new List<string>();
             public State current;
             public float time;
@@ -82,7 +76,6 @@ namespace UnityEngine
                         states = new List<State>(m_Data.states),
                         bools = new Dictionary<string, bool>(m_Data.bools),
                         ints = new Dictionary<string, int>(m_Data.ints),
-                        floats = new Dictionary<string, float>(m_Data.floats),
                     };
                 return m_Data;
             }
@@ -118,11 +111,8 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { data.bools[name] = value; }
-        public bool GetBool(string name) { bool b; data.bools.TryGetValue(name, out b); return b; }
         public void SetInteger(string name, int value) { data.ints[name] = value; }
         public int GetInteger(string name) { int i; data.ints.TryGetValue(name, out i); return i; }
-        public void SetFloat(string name, float value) { data.floats[name] = value; }
-        public float GetFloat(string name) { float f; data.floats.TryGetValue(name, out f); return f; }
 
         public void Play(string stateName)
         {
@@ -131,14 +121,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return Info(data.current, data.time);
-        }
-
-        static AnimatorStateInfo Info(State state, float time)
-        {
-            if (state == null)
-                return new AnimatorStateInfo();
-            return new AnimatorStateInfo { name = state.name, length = state.length, normalizedTime = state.length > 0f ? time / state.length : 0f };
+            return new AnimatorStateInfo { name = data.current?.name };
         }
 
         State Find(string name)
@@ -195,15 +178,13 @@ namespace UnityEngine
         void ChangeState(Data d, State next)
         {
             State old = d.current;
-            AnimatorStateInfo oldInfo = Info(old, d.time);
             d.current = next;
             d.time = 0f;
             if (old != null)
                 foreach (StateMachineBehaviour b in old.behaviours)
-                    b.OnStateExit(this, oldInfo, 0);
-            AnimatorStateInfo info = Info(next, 0f);
+                    b.OnStateExit(this, new AnimatorStateInfo { name = old.name }, 0);
             foreach (StateMachineBehaviour b in next.behaviours)
-                b.OnStateEnter(this, info, 0);
+                b.OnStateEnter(this, new AnimatorStateInfo { name = next.name }, 0);
         }
     }
 }

@@ -4,11 +4,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
@@ -31,21 +27,21 @@ namespace UnityEngine
     public static class GeometryUtility
     {
         // The six planes of the camera's view frustum (left, right, bottom, top, near, far), normals
-        // pointing inwards.
+        // pointing inwards; the clip planes are Unity's defaults, 0.3 and 1000.
         public static Plane[] CalculateFrustumPlanes(Camera camera)
         {
             Transform t = camera.transform;
             Vector3 pos = t.position, f = t.forward, u = t.up, r = t.right;
             float halfV = camera.fieldOfView * 0.5f * Mathf.Deg2Rad;
-            float halfH = Mathf.Atan(Mathf.Tan(halfV) * camera.aspect);
+            float halfH = Mathf.Atan(Mathf.Tan(halfV) * ((float)Screen.width / Screen.height));
             return new[]
             {
                 new Plane(r * Mathf.Cos(halfH) + f * Mathf.Sin(halfH), pos),
                 new Plane(-r * Mathf.Cos(halfH) + f * Mathf.Sin(halfH), pos),
                 new Plane(u * Mathf.Cos(halfV) + f * Mathf.Sin(halfV), pos),
                 new Plane(-u * Mathf.Cos(halfV) + f * Mathf.Sin(halfV), pos),
-                new Plane(f, pos + f * camera.nearClipPlane),
-                new Plane(-f, pos + f * camera.farClipPlane),
+                new Plane(f, pos + f * 0.3f),
+                new Plane(-f, pos + f * 1000f),
             };
         }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
@@ -20,9 +19,8 @@ namespace UnityEngine
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         // Distance along the ray to the collider's surface, or -1 when missed (or starting inside).
-        internal virtual float Raycast(Ray ray, float maxDistance, out Vector3 normal)
+        internal virtual float Raycast(Ray ray, float maxDistance)
         {
-            normal = Vector3.zero;
             return -1f;
         }
 
@@ -115,17 +113,12 @@ namespace UnityEngine
 
         // Slab test in the box's local space. The ray's end points are carried into local space, so
         // the ray parameter stays the world distance.
-        internal override float Raycast(Ray ray, float maxDistance, out Vector3 normal)
+        internal override float Raycast(Ray ray, float maxDistance)
         {
-            normal = Vector3.zero;
-            Vector3 lo = transform.InverseTransformPoint(ray.origin);
-            Vector3 ld = transform.InverseTransformPoint(ray.origin + ray.direction) - lo;
-            Vector3 lmin = center - size * 0.5f, lmax = center + size * 0.5f;
-            float[] o = { lo.x, lo.y, lo.z }, d = { ld.x, ld.y, ld.z };
-            float[] min = { lmin.x, lmin.y, lmin.z }, max = { lmax.x, lmax.y, lmax.z };
+            Vector3 o = transform.InverseTransformPoint(ray.origin);
+            Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
-            int hitAxis = -1;
-            float hitSign = 0f;
             for (int axis = 0; axis < 3; axis++)
             {
                 if (Mathf.Abs(d[axis]) < 1e-8f)
@@ -135,21 +128,13 @@ namespace UnityEngine
                     continue;
                 }
                 // Entering through the min face when moving up the axis, else through the max face.
-                float sign = d[axis] > 0f ? -1f : 1f;
                 float t1 = ((d[axis] > 0f ? min[axis] : max[axis]) - o[axis]) / d[axis];
                 float t2 = ((d[axis] > 0f ? max[axis] : min[axis]) - o[axis]) / d[axis];
-                if (t1 > tMin)
-                {
-                    tMin = t1;
-                    hitAxis = axis;
-                    hitSign = sign;
-                }
+                tMin = Mathf.Max(tMin, t1);
                 tMax = Mathf.Min(tMax, t2);
             }
-            if (tMin > tMax || tMin < 0f || tMin > maxDistance || hitAxis < 0)
+            if (tMin > tMax || tMin < 0f || tMin > maxDistance)
                 return -1f;
-            Vector3 local = new Vector3(hitAxis == 0 ? hitSign : 0f, hitAxis == 1 ? hitSign : 0f, hitAxis == 2 ? hitSign : 0f);
-            normal = transform.TransformDirection(local).normalized;
             return tMin;
         }
     }

@@ -30,11 +30,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -57,20 +53,15 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
         static Touch[] s_Touches = new Touch[0];
-        static Vector2 lastTouchPosition;
 
         public static Vector3 mousePosition { get; private set; }
-        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
         public static int touchCount { get { return s_Touches.Length; } }
-        public static bool anyKey { get { return held.Count > 0; } }
 
         public static Touch GetTouch(int index) { return s_Touches[index]; }
 
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
-        public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return pressed.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return released.Contains(KeyCode.Mouse0 + button); }
 
@@ -134,11 +125,7 @@ namespace UnityEngine
                         released.Add(e.key);
                 }
                 if (e.hasTouch)
-                {
-                    Vector2 delta = e.phase == TouchPhase.Began ? Vector2.zero : e.position - lastTouchPosition;
-                    lastTouchPosition = e.position;
-                    s_Touches = new[] { new Touch { fingerId = 0, position = e.position, deltaPosition = delta, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = e.phase } };
-                }
+                    s_Touches = new[] { new Touch { position = e.position, phase = e.phase } };
             }
         }
 

@@ -22,24 +22,19 @@ namespace UnityEngine
             set
             {
                 m_Vertices = (Vector3[])value.Clone();
-                RecalculateBounds();
+                if (m_Vertices.Length == 0)
+                {
+                    bounds = new Bounds(Vector3.zero, Vector3.zero);
+                    return;
+                }
+                Vector3 min = m_Vertices[0], max = m_Vertices[0];
+                foreach (Vector3 v in m_Vertices)
+                {
+                    min = Vector3.Min(min, v);
+                    max = Vector3.Max(max, v);
+                }
+                bounds = new Bounds((min + max) * 0.5f, max - min);
             }
-        }
-
-        public void RecalculateBounds()
-        {
-            if (m_Vertices.Length == 0)
-            {
-                bounds = new Bounds(Vector3.zero, Vector3.zero);
-                return;
-            }
-            Vector3 min = m_Vertices[0], max = m_Vertices[0];
-            foreach (Vector3 v in m_Vertices)
-            {
-                min = Vector3.Min(min, v);
-                max = Vector3.Max(max, v);
-            }
-            bounds = new Bounds((min + max) * 0.5f, max - min);
         }
     }
 

@@ -1,14 +1,12 @@
-// Stand-in for Unity's ParticleSystem (play state and emitted count as plain data; no particles are simulated).
+// Stand-in for Unity's ParticleSystem (the emission switch as plain data; no particles are simulated).
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
         public bool enableEmission { get; set; } = true;
-        public int particleCount { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Emit(int count) { particleCount += count; }
+        public void Play() { }
+        public void Stop() { }
+        public void Emit(int count) { }
     }
 }

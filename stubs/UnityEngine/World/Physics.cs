@@ -6,9 +6,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
+        internal float distance;
     }
 
     public static class Physics
@@ -18,7 +16,7 @@ namespace UnityEngine
         // Pairs (collider with a body or the trigger, the other one) that overlapped last frame.
         static List<KeyValuePair<Collider, Collider>> touching = new List<KeyValuePair<Collider, Collider>>();
 
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
@@ -52,10 +50,9 @@ namespace UnityEngine
             {
                 if (c.gameObject.layer == IgnoreRaycastLayer)
                     continue;
-                Vector3 normal;
-                float distance = c.Raycast(ray, maxDistance, out normal);
+                float distance = c.Raycast(ray, maxDistance);
                 if (distance >= 0f)
-                    hits.Add(new RaycastHit { collider = c, distance = distance, normal = normal, point = ray.origin + ray.direction * distance });
+                    hits.Add(new RaycastHit { collider = c, distance = distance });
             }
             return hits;
         }
@@ -64,7 +61,7 @@ namespace UnityEngine
         {
             List<Collider> colliders = new List<Collider>();
             foreach (Collider c in Collider.all)
-                if (!c.destroyed && c.enabled && c.gameObject.activeInHierarchy)
+                if (!c.destroyed && c.gameObject.activeInHierarchy)
                     colliders.Add(c);
             return colliders;
         }

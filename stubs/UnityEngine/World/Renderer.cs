@@ -1,40 +1,17 @@
-// Stand-in for Unity's Renderer, MeshRenderer and SkinnedMeshRenderer (enabled flag, materials and world bounds; nothing is drawn).
+// Stand-in for Unity's Renderer and MeshRenderer (enabled flag, one material and world bounds; nothing is drawn).
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material[] m_Materials = new Material[0];
-
         public bool enabled { get; set; } = true;
 
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set
-            {
-                if (m_Materials.Length == 0)
-                    m_Materials = new Material[1];
-                m_Materials[0] = value;
-            }
-        }
+        public Material sharedMaterial { get; set; }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = (Material[])value.Clone(); }
-        }
-
-        // Reading material(s) gives this renderer its own copies of the shared materials, made once
-        // (Unity's "(Instance)" materials); setting it makes the given material this renderer's own.
+        // Reading material(s) gives this renderer its own copy of the shared material, made once
+        // (Unity's "(Instance)" material); setting it makes the given material this renderer's own.
         public Material material
         {
-            get
-            {
-                if (m_Materials.Length == 0)
-                    m_Materials = new Material[1];
-                m_Materials[0] = Instanced(m_Materials[0]);
-                return m_Materials[0];
-            }
+            get { return sharedMaterial = Instanced(sharedMaterial); }
             set
             {
                 sharedMaterial = value;
@@ -43,15 +20,7 @@ namespace UnityEngine
             }
         }
 
-        public Material[] materials
-        {
-            get
-            {
-                for (int i = 0; i < m_Materials.Length; i++)
-                    m_Materials[i] = Instanced(m_Materials[i]);
-                return (Material[])m_Materials.Clone();
-            }
-        }
+        public Material[] materials { get { return new[] { material }; } }
 
         Material Instanced(Material shared)
         {
@@ -64,21 +33,13 @@ namespace UnityEngine
             return own;
         }
 
-        internal virtual Mesh boundsMesh
-        {
-            get
-            {
-                MeshFilter filter = GetComponent<MeshFilter>();
-                return filter != null ? filter.sharedMesh : null;
-            }
-        }
-
         // World-space box around the mesh bounds (a unit box without a mesh) moved by the transform.
         public Bounds bounds
         {
             get
             {
-                Mesh mesh = boundsMesh;
+                MeshFilter filter = GetComponent<MeshFilter>();
+                Mesh mesh = filter != null ? filter.sharedMesh : null;
                 Bounds local = mesh != null ? mesh.bounds : new Bounds(Vector3.zero, Vector3.one);
                 return Physics.WorldBounds(transform, local.center, local.size);
             }
@@ -87,12 +48,5 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
-    }
-
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-
-        internal override Mesh boundsMesh { get { return sharedMesh; } }
     }
 }

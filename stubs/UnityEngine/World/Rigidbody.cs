@@ -13,11 +13,10 @@ namespace UnityEngine
 
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public Vector3 velocity { get; set; }
+        Vector3 velocity;
 
-        // Forces added since the last physics step (ForceMode.Force).
-        internal Vector3 pendingForce;
+        // Forces added since the last physics step (ForceMode.Force, on a body of mass 1).
+        Vector3 pendingForce;
 
         public void AddForce(Vector3 force)
         {
@@ -31,7 +30,7 @@ namespace UnityEngine
                 pendingForce = Vector3.zero;
                 return;
             }
-            Vector3 v = velocity + pendingForce / mass * dt;
+            Vector3 v = velocity + pendingForce * dt;
             if (useGravity)
                 v += Physics.gravity * dt;
             pendingForce = Vector3.zero;
