@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems pieces the scripts use: EventTrigger with its entries, event data, and the pointer-click handler the host calls to tap a uGUI object.
+// Stand-in for Unity's UnityEngine.EventSystems pieces the scripts use: EventTrigger with its entries, and the event data its callbacks take.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -8,15 +8,6 @@ namespace UnityEngine.EventSystems
     public enum EventTriggerType
     {
         PointerClick = 4
-    }
-
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public class EventSystem : MonoBehaviour
@@ -33,7 +24,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler
+    public class EventTrigger : MonoBehaviour
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData>
@@ -47,26 +38,6 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        List<Entry> m_Delegates;
-
-        public List<Entry> triggers
-        {
-            get
-            {
-                if (m_Delegates == null)
-                    m_Delegates = new List<Entry>();
-                return m_Delegates;
-            }
-            set { m_Delegates = value; }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            foreach (Entry entry in triggers.ToArray())
-            {
-                if (entry.eventID == EventTriggerType.PointerClick && entry.callback != null)
-                    entry.callback.Invoke(eventData);
-            }
-        }
+        public List<Entry> triggers { get; } = new List<Entry>();
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public static Color color { get; set; } = Color.white;
         public static Color backgroundColor { get; set; } = Color.white;
-        public static Color contentColor { get; set; } = Color.white;
         public static bool enabled { get; set; } = true;
 
         public static IReadOnlyList<GUIRecord> LastFrame { get { return s_LastFrame; } }
@@ -51,7 +50,6 @@ namespace UnityEngine
             s_Skin = null;
             color = Color.white;
             backgroundColor = Color.white;
-            contentColor = Color.white;
             enabled = true;
         }
 
@@ -74,70 +72,26 @@ namespace UnityEngine
             set { s_Skin = value; }
         }
 
-        public static void Label(Rect position, string text) { Label(position, new GUIContent(text), skin.label); }
-        public static void Label(Rect position, Texture image) { Label(position, new GUIContent(image), skin.label); }
-        public static void Label(Rect position, GUIContent content) { Label(position, content, skin.label); }
-        public static void Label(Rect position, string text, GUIStyle style) { Label(position, new GUIContent(text), style); }
-        public static void Label(Rect position, Texture image, GUIStyle style) { Label(position, new GUIContent(image), style); }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("Label", position, content, style); }
+        public static void Label(Rect position, string text) { Label(position, text, skin.label); }
+        public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, null, style); }
 
-        public static void Box(Rect position, string text) { Box(position, new GUIContent(text), skin.box); }
-        public static void Box(Rect position, Texture image) { Box(position, new GUIContent(image), skin.box); }
-        public static void Box(Rect position, GUIContent content) { Box(position, content, skin.box); }
-        public static void Box(Rect position, string text, GUIStyle style) { Box(position, new GUIContent(text), style); }
-        public static void Box(Rect position, GUIContent content, GUIStyle style) { Record("Box", position, content, style); }
+        public static void Box(Rect position, string text) { Record("Box", position, text, null, skin.box); }
 
-        public static void DrawTexture(Rect position, Texture image)
-        {
-            Record("Texture", position, new GUIContent(image), null);
-        }
-
-        public static bool Button(Rect position, string text) { return Button(position, new GUIContent(text), skin.button); }
-        public static bool Button(Rect position, Texture image) { return Button(position, new GUIContent(image), skin.button); }
-        public static bool Button(Rect position, GUIContent content) { return Button(position, content, skin.button); }
-        public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, new GUIContent(text), style); }
-        public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, new GUIContent(image), style); }
-
-        public static bool Button(Rect position, GUIContent content, GUIStyle style)
-        {
-            Rect screenRect = Record("Button", position, content, style);
-            return enabled && TakeTap(screenRect);
-        }
+        public static bool Button(Rect position, string text) { return Button(position, text, skin.button); }
+        public static bool Button(Rect position, Texture image) { return TakeTap(Record("Button", position, "", image, skin.button)); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return TakeTap(Record("Button", position, text, null, style)); }
 
         public static void BeginGroup(Rect position)
-        {
-            Push(position, position.position);
-        }
-
-        public static void EndGroup()
-        {
-            Pop();
-        }
-
-        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
-        {
-            scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0, Mathf.Max(viewRect.width - position.width, 0));
-            scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0, Mathf.Max(viewRect.height - position.height, 0));
-            Push(position, position.position - scrollPosition - viewRect.position);
-            return scrollPosition;
-        }
-
-        public static void EndScrollView()
-        {
-            Pop();
-        }
-
-        static void Push(Rect position, Vector2 offset)
         {
             s_Offsets.Push(s_Offset);
             s_Clips.Push(s_Clip);
             Rect area = new Rect(position.position + s_Offset, position.size);
             s_Clip = Rect.MinMaxRect(Mathf.Max(s_Clip.xMin, area.xMin), Mathf.Max(s_Clip.yMin, area.yMin),
                 Mathf.Min(s_Clip.xMax, area.xMax), Mathf.Min(s_Clip.yMax, area.yMax));
-            s_Offset += offset;
+            s_Offset = area.position;
         }
 
-        static void Pop()
+        public static void EndGroup()
         {
             if (s_Offsets.Count == 0)
                 return;
@@ -145,24 +99,26 @@ namespace UnityEngine
             s_Clip = s_Clips.Pop();
         }
 
-        static Rect Record(string kind, Rect position, GUIContent content, GUIStyle style)
+        static Rect Record(string kind, Rect position, string text, Texture image, GUIStyle style)
         {
             Rect screenRect = new Rect(position.position + s_Offset, position.size);
-            Texture image = content != null ? content.image : null;
             if (image == null && style != null)
                 image = style.normal.background;
             s_Records.Add(new GUIRecord
             {
                 kind = kind,
-                text = content != null ? content.text : null,
+                text = text,
                 image = image != null ? image.name : null,
                 screenRect = screenRect
             });
             return screenRect;
         }
 
+        // Pressed while enabled by a queued tap inside the button and the group's clip; the tap is used up.
         static bool TakeTap(Rect screenRect)
         {
+            if (!enabled)
+                return false;
             for (int i = 0; i < s_Taps.Count; i++)
             {
                 if (screenRect.Contains(s_Taps[i]) && s_Clip.Contains(s_Taps[i]))

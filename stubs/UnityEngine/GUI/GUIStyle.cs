@@ -10,19 +10,7 @@ namespace UnityEngine
 
     public class RectOffset
     {
-        public int left { get; set; }
-        public int right { get; set; }
         public int top { get; set; }
-        public int bottom { get; set; }
-
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
-        }
     }
 
     public class GUIStyleState
@@ -46,7 +34,7 @@ namespace UnityEngine
         {
             normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
             active = new GUIStyleState { background = other.active.background, textColor = other.active.textColor };
-            padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
+            padding = new RectOffset { top = other.padding.top };
             font = other.font;
             fontSize = other.fontSize;
             alignment = other.alignment;

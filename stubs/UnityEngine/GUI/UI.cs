@@ -1,7 +1,6 @@
 // Stand-in for Unity's uGUI components (UnityEngine.UI): Graphic, Text, Image, Selectable, Button, Slider, Toggle as plain data with Unity's value and event behaviour; nothing is drawn.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -13,7 +12,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public Font font { get; set; }
     }
 
     public class Image : Graphic
@@ -26,7 +24,7 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -34,15 +32,9 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && interactable)
-                onClick.Invoke();
-        }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
@@ -64,12 +56,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(m_IsOn);
             }
         }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && interactable)
-                isOn = !isOn;
-        }
     }
 
     public class Slider : Selectable
@@ -79,38 +65,23 @@ namespace UnityEngine.UI
         {
         }
 
-        float m_MinValue;
-        float m_MaxValue = 1f;
         float m_Value;
 
         public RectTransform fillRect { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value); }
-        }
-
+        // Kept within the default range 0..1; a change calls onValueChanged.
         public virtual float value
         {
             get { return m_Value; }
-            set { Set(value); }
-        }
-
-        void Set(float input)
-        {
-            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_Value == newValue)
-                return;
-            m_Value = newValue;
-            onValueChanged.Invoke(newValue);
+            set
+            {
+                float newValue = Mathf.Clamp01(value);
+                if (m_Value == newValue)
+                    return;
+                m_Value = newValue;
+                onValueChanged.Invoke(newValue);
+            }
         }
     }
 }
