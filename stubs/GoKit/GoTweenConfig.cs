@@ -23,9 +23,9 @@ public class GoTweenConfig
                 {
                     begun = true;
                     start = target.position;
-                    if (isRelative) end = new Vector3(start.x + endValue.x, start.y + endValue.y, start.z + endValue.z);
+                    if (isRelative) end = start + endValue;
                 }
-                target.position = Lerp(start, end, t);
+                target.position = Vector3.Lerp(start, end, t);
             };
         });
         return this;
@@ -44,7 +44,7 @@ public class GoTweenConfig
                     begun = true;
                     start = target.rotation.eulerAngles;
                 }
-                target.rotation = Quaternion.Euler(Lerp(start, endValue, t));
+                target.rotation = Quaternion.Euler(Vector3.Lerp(start, endValue, t));
             };
         });
         return this;
@@ -63,9 +63,7 @@ public class GoTweenConfig
                     material = target.GetComponent<Renderer>().material;
                     start = material.GetColor(colorName);
                 }
-                material.SetColor(colorName, new Color(
-                    start.r + (endValue.r - start.r) * t, start.g + (endValue.g - start.g) * t,
-                    start.b + (endValue.b - start.b) * t, start.a + (endValue.a - start.a) * t));
+                material.SetColor(colorName, Color.Lerp(start, endValue, t));
             };
         });
         return this;
@@ -82,10 +80,5 @@ public class GoTweenConfig
     {
         this.easeType = easeType;
         return this;
-    }
-
-    static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-    {
-        return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
     }
 }

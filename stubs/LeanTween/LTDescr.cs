@@ -10,8 +10,7 @@ public class LTDescr
     internal float time;
     internal float delay;
     internal LeanTweenType ease = LeanTweenType.easeOutQuad;
-    internal int loopsLeft = 1;   // legs still to run; -1 = forever
-    internal bool pingPong;
+    internal bool pingPong;       // runs back and forth forever
     internal bool reversed;
     internal bool paused;
     internal bool useEstimatedTime;
@@ -50,7 +49,6 @@ public class LTDescr
 
     public LTDescr setLoopPingPong()
     {
-        loopsLeft = -1;
         pingPong = true;
         return this;
     }
@@ -127,7 +125,7 @@ public class LTDescr
         passed += dt;
         while (passed >= time)
         {
-            if (loopsLeft == 1 || time <= 0)
+            if (!pingPong || time <= 0)
             {
                 passed = time;
                 updateNow();
@@ -136,9 +134,8 @@ public class LTDescr
                 onCompleteObject?.Invoke(onCompleteParam);
                 return;
             }
-            if (loopsLeft > 1) loopsLeft--;
             passed -= time;
-            if (pingPong) reversed = !reversed;
+            reversed = !reversed;
         }
         updateNow();
     }

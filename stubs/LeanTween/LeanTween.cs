@@ -32,61 +32,37 @@ public static class LeanTween
     public static LTDescr move(GameObject gameObject, Vector3 to, float time)
     {
         Transform t = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        LTDescr d = Add(gameObject, time);
-        d.begin = () => from = t.position;
-        d.apply = v => t.position = Lerp(from, to, v);
-        return d;
+        return Tween(gameObject, time, () => t.position, p => t.position = p, to, Lerp);
     }
 
     public static LTDescr moveX(GameObject gameObject, float to, float time)
     {
         Transform t = gameObject.transform;
-        float from = 0;
-        LTDescr d = Add(gameObject, time);
-        d.begin = () => from = t.position.x;
-        d.apply = v => t.position = new Vector3(from + (to - from) * v, t.position.y, t.position.z);
-        return d;
+        return Tween(gameObject, time, () => t.position.x, x => t.position = new Vector3(x, t.position.y, t.position.z), to, Lerp);
     }
 
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
     {
         Transform t = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        LTDescr d = Add(gameObject, time);
-        d.begin = () => from = t.localScale;
-        d.apply = v => t.localScale = Lerp(from, to, v);
-        return d;
+        return Tween(gameObject, time, () => t.localScale, s => t.localScale = s, to, Lerp);
     }
 
     public static LTDescr scaleX(GameObject gameObject, float to, float time)
     {
         Transform t = gameObject.transform;
-        float from = 0;
-        LTDescr d = Add(gameObject, time);
-        d.begin = () => from = t.localScale.x;
-        d.apply = v => t.localScale = new Vector3(from + (to - from) * v, t.localScale.y, t.localScale.z);
-        return d;
+        return Tween(gameObject, time, () => t.localScale.x, x => t.localScale = new Vector3(x, t.localScale.y, t.localScale.z), to, Lerp);
     }
 
     public static LTDescr scaleY(GameObject gameObject, float to, float time)
     {
         Transform t = gameObject.transform;
-        float from = 0;
-        LTDescr d = Add(gameObject, time);
-        d.begin = () => from = t.localScale.y;
-        d.apply = v => t.localScale = new Vector3(t.localScale.x, from + (to - from) * v, t.localScale.z);
-        return d;
+        return Tween(gameObject, time, () => t.localScale.y, y => t.localScale = new Vector3(t.localScale.x, y, t.localScale.z), to, Lerp);
     }
 
     public static LTDescr scaleZ(GameObject gameObject, float to, float time)
     {
         Transform t = gameObject.transform;
-        float from = 0;
-        LTDescr d = Add(gameObject, time);
-        d.begin = () => from = t.localScale.z;
-        d.apply = v => t.localScale = new Vector3(t.localScale.x, t.localScale.y, from + (to - from) * v);
-        return d;
+        return Tween(gameObject, time, () => t.localScale.z, z => t.localScale = new Vector3(t.localScale.x, t.localScale.y, z), to, Lerp);
     }
 
     // Turns the object about its own position by `add` degrees around the world-space axis.
@@ -130,17 +106,13 @@ public static class LeanTween
     public static LTDescr color(RectTransform rectTransform, Color to, float time)
     {
         Graphic graphic = rectTransform.GetComponent<Graphic>();
-        Color from = to;
-        LTDescr d = Add(rectTransform.gameObject, time);
-        d.begin = () => from = graphic.color;
-        d.apply = v => graphic.color = Lerp(from, to, v);
-        return d;
+        return Tween(rectTransform.gameObject, time, () => graphic.color, c => graphic.color = c, to, Lerp);
     }
 
     public static LTDescr value(GameObject gameObject, float from, float to, float time)
     {
         LTDescr d = Add(gameObject, time);
-        d.apply = v => d.onUpdateFloat?.Invoke(from + (to - from) * v);
+        d.apply = v => d.onUpdateFloat?.Invoke(Lerp(from, to, v));
         return d;
     }
 
@@ -233,6 +205,22 @@ public static class LeanTween
         }
         tweens.Add(d);
         return d;
+    }
+
+    // A tween from the value get gives when the tween starts to `to`: each update sets lerp(from, to, eased ratio).
+    static LTDescr Tween<T>(GameObject target, float time, Func<T> get, Action<T> set, T to, Func<T, T, float, T> lerp)
+    {
+        T from = default(T);
+        LTDescr d = Add(target, time);
+        d.begin = () => from = get();
+        d.apply = v => set(lerp(from, to, v));
+        return d;
+    }
+
+    // The lerps are unclamped: the back eases overshoot.
+    static float Lerp(float a, float b, float v)
+    {
+        return a + (b - a) * v;
     }
 
     static Vector3 Lerp(Vector3 a, Vector3 b, float v)
