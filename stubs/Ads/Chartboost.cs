@@ -28,8 +28,7 @@ namespace ChartboostSDK
         public static void cacheInterstitial(CBLocation location)
         {
             Debug.Log("Chartboost: interstitial cached at " + location);
-            if (didCacheInterstitial != null)
-                didCacheInterstitial(location);
+            didCacheInterstitial?.Invoke(location);
         }
 
         public static void showInterstitial(CBLocation location)

@@ -49,8 +49,8 @@ public class RevMobBanner
 internal class RevMobSession : MonoBehaviour
 {
     private static RevMobSession instance;
-    private readonly List<string> listeners = new List<string>();
-    private readonly List<int> frames = new List<int>();
+    // Listener object names with the frame each session was requested in.
+    private readonly List<(string name, int frame)> pending = new List<(string name, int frame)>();
 
     internal static void Request(string gameObjectName)
     {
@@ -60,20 +60,17 @@ internal class RevMobSession : MonoBehaviour
             DontDestroyOnLoad(go);
             instance = go.AddComponent<RevMobSession>();
         }
-        instance.listeners.Add(gameObjectName);
-        instance.frames.Add(Time.frameCount);
+        instance.pending.Add((gameObjectName, Time.frameCount));
     }
 
     void Update()
     {
-        for (int i = 0; i < listeners.Count; i++)
+        for (int i = 0; i < pending.Count; i++)
         {
-            if (frames[i] >= Time.frameCount)
+            if (pending[i].frame >= Time.frameCount)
                 continue;
-            string name = listeners[i];
-            listeners.RemoveAt(i);
-            frames.RemoveAt(i);
-            i--;
+            string name = pending[i].name;
+            pending.RemoveAt(i--);
             GameObject listener = GameObject.Find(name);
             if (listener)
                 listener.SendMessage("SessionIsStarted");

@@ -31,7 +31,7 @@ namespace UnityEngine.Purchasing
                 storeSpecificId = storeId.Value;
                 break;
             }
-            products.Add(new Product(new ProductDefinition(id, storeSpecificId, type)));
+            products.Add(new Product(new ProductDefinition(id, storeSpecificId)));
             return this;
         }
     }

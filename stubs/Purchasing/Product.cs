@@ -4,21 +4,18 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public class ProductDefinition
     {
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        public ProductDefinition(string id, string storeSpecificId)
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
     }
 
@@ -28,7 +25,7 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase { get { return true; } }
 
         public Product(string id, ProductType type)
-            : this(new ProductDefinition(id, id, type))
+            : this(new ProductDefinition(id, id))
         {
         }
 

@@ -50,7 +50,6 @@ namespace UnityEngine
             public string userName { get { return ""; } }
             public string id { get { return "0"; } }
             public bool underage { get { return false; } }
-            public bool authenticated { get { return false; } }
 
             public void Authenticate(Action<bool> callback)
             {

@@ -8,7 +8,6 @@ namespace UnityEngine.SocialPlatforms
         string userName { get; }
         string id { get; }
         bool underage { get; }
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
