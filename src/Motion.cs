@@ -41,14 +41,14 @@ public class Motion : MonoBehaviour
 		motion.function = function;
 		motion.time = time;
 		motion.delay = delay;
-		motion.from = first;
+		motion.from = behaviour == BehaviourType.FromTo ? first : Vector3.zero;
 		motion.to = behaviour == BehaviourType.FromTo ? second : first;
 		motion.local = local;
 		motion.realTime = realTime;
 		motion.loop = loop;
 		motion.onlyX = onlyX;
 		motion.onlyY = onlyY;
-		motion.AbstractVector = behaviour == BehaviourType.FromTo ? first : Vector3.zero;
+		motion.AbstractVector = motion.from;
 		return motion;
 	}
 
@@ -76,10 +76,6 @@ public class Motion : MonoBehaviour
 			{
 				from = applied;
 			}
-		}
-		else if (behaviour == BehaviourType.To)
-		{
-			from = AbstractVector;
 		}
 	}
 
@@ -151,7 +147,6 @@ public class Motion : MonoBehaviour
 			return;
 		}
 
-		enabled = false;
 		Destroy(this);
 		if (OnEnd != null)
 		{

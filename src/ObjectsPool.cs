@@ -40,12 +40,9 @@ public class ObjectsPool : MonoBehaviour
 
 	public void Restart()
 	{
-		foreach (Transform copy in used.ToArray())
+		while (used.Count > 0)
 		{
-			if (used.Contains(copy))
-			{
-				Pull(copy);
-			}
+			Pull(used[0]);
 		}
 	}
 

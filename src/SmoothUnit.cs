@@ -14,13 +14,13 @@ public class SmoothUnit
 
 	public SmoothUnit(SmoothUnitType type, int smoothRate)
 	{
-		this.smoothRate = smoothRate > 0 ? smoothRate : 1;
+		this.smoothRate = smoothRate;
 	}
 
 	public void Add(float value)
 	{
 		values.Enqueue(value);
-		while (values.Count > smoothRate)
+		if (values.Count > smoothRate)
 		{
 			values.Dequeue();
 		}
@@ -28,6 +28,6 @@ public class SmoothUnit
 
 	public float GetSmoothFloat()
 	{
-		return values.Count == 0 ? 0 : values.Average();
+		return values.Average();
 	}
 }

@@ -22,7 +22,6 @@ public class Waiter : MonoBehaviour
 			return;
 		}
 
-		enabled = false;
 		Destroy(this);
 		if (OnEnd != null)
 		{

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static SceneList;
 
 // One small scene per demo script, named after it: the script and the objects its fields point at.
 public static class DemoScenes
@@ -9,20 +10,20 @@ public static class DemoScenes
 	{
 		Engine.RegisterScene("Testing243", Testing243);
 		Engine.RegisterScene("Testing246", () => Cube("Testing246").AddComponent<Testing246>());
-		Engine.RegisterScene("TestingColorTweening", () => SceneList.Add<TestingColorTweening>("TestingColorTweening"));
+		Engine.RegisterScene("TestingColorTweening", () => Add<TestingColorTweening>("TestingColorTweening"));
 		Engine.RegisterScene("TestingDescr", TestingDescr);
 		Engine.RegisterScene("TestingIssue", () => Cube("TestingIssue").AddComponent<TestingIssue>());
 		Engine.RegisterScene("TestingIssue2", TestingIssue2);
-		Engine.RegisterScene("TestingMaxTweens", () => SceneList.Add<TestingMaxTweens>("TestingMaxTweens"));
-		Engine.RegisterScene("SimpleTween", () => SceneList.Add<SimpleTween>("SimpleTween").cube = Cube("cube").transform);
-		Engine.RegisterScene("TweenChainGUI", () => SceneList.Add<TweenChainGUI>("TweenChainGUI").cubes = Cubes());
-		Engine.RegisterScene("TweenFlowGUI", () => SceneList.Add<TweenFlowGUI>("TweenFlowGUI").cubes = Cubes());
-		Engine.RegisterScene("BuscandoPi", () => SceneList.Add<BuscandoPi>("BuscandoPi").primerosNumerosArchivo = SceneList.Text("pi.txt"));
+		Engine.RegisterScene("TestingMaxTweens", () => Add<TestingMaxTweens>("TestingMaxTweens"));
+		Engine.RegisterScene("SimpleTween", () => Add<SimpleTween>("SimpleTween").cube = Cube("cube").transform);
+		Engine.RegisterScene("TweenChainGUI", () => Add<TweenChainGUI>("TweenChainGUI").cubes = Cubes());
+		Engine.RegisterScene("TweenFlowGUI", () => Add<TweenFlowGUI>("TweenFlowGUI").cubes = Cubes());
+		Engine.RegisterScene("BuscandoPi", () => Add<BuscandoPi>("BuscandoPi").primerosNumerosArchivo = Text("pi.txt"));
 	}
 
 	static GameObject Cube(string name, float x = 0)
 	{
-		var go = SceneList.Model(name, null, Vector3.one);
+		var go = Model(name, null, Vector3.one);
 		go.transform.position = new Vector3(x, 0, 0);
 		return go;
 	}
@@ -35,21 +36,21 @@ public static class DemoScenes
 	// A uGUI button whose onClick calls the script's method, as the editor wires it.
 	static void Button(string name, UnityAction onClick)
 	{
-		SceneList.Add<Button>(name).onClick.AddListener(onClick);
+		Add<Button>(name).onClick.AddListener(onClick);
 	}
 
 	static void Testing243()
 	{
-		var light = SceneList.Add<Light>("Light");
+		var light = Add<Light>("Light");
 		light.range = 8;
-		var testing = SceneList.Add<Testing243>("Testing243");
+		var testing = Add<Testing243>("Testing243");
 		testing.cube1 = Cube("cube1");
 		testing.light = light;
 	}
 
 	static void TestingDescr()
 	{
-		var testing = SceneList.Add<TestingDescr>("TestingDescr");
+		var testing = Add<TestingDescr>("TestingDescr");
 		testing.go = Cube("go");
 		Button("StartTween", testing.startTween);
 		Button("CheckTweenDescr", testing.checkTweenDescr);
@@ -57,7 +58,7 @@ public static class DemoScenes
 
 	static void TestingIssue2()
 	{
-		var testing = SceneList.Add<TestingIssue2>("TestingIssue2");
+		var testing = Add<TestingIssue2>("TestingIssue2");
 		testing.go = Cube("go");
 		testing.go2 = Cube("go2", 3);
 	}

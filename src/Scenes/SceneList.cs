@@ -36,12 +36,8 @@ public static class SceneList
 	// Prefabs are templates under an inactive holder, so their copies come out active.
 	public static Transform PrefabHolder()
 	{
-		var holder = GameObject.Find("Prefabs");
-		if (holder == null)
-		{
-			holder = new GameObject("Prefabs");
-			holder.SetActive(false);
-		}
+		var holder = new GameObject("Prefabs");
+		holder.SetActive(false);
 		return holder.transform;
 	}
 
