@@ -7,9 +7,7 @@ public static class ClassicSanicScene
 {
 	public static void Build()
 	{
-		var camera = Add<Camera>("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 3, -8);
+		MainCamera(new Vector3(0, 3, -8));
 		var light = Add<Light>("Light");
 		light.transform.position = new Vector3(2, 7, -3);
 		light.gameObject.AddComponent<Cycle>();

@@ -5,9 +5,7 @@ public static class KnacklesScene
 {
 	public static void Build()
 	{
-		var camera = Add<Camera>("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 1.5f, -4);
+		MainCamera(new Vector3(0, 1.5f, -4));
 
 		// Entering Idle picks the next movement, whose int parameter takes the animator there; the
 		// movements run out back to Idle, and leaving Walk picks again.

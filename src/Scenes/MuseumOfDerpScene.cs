@@ -13,9 +13,7 @@ public static class MuseumOfDerpScene
 	{
 		RenderSettings.fog = true;
 		RenderSettings.fogColor = new Color(0.5f, 0.6f, 0.7f);
-		var camera = Add<Camera>("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 2, -8);
+		MainCamera(new Vector3(0, 2, -8));
 		Model("Plane", null, new Vector3(20, 0.1f, 20));
 		var ringInstancer = Obj("ringInstancer");
 		ringInstancer.transform.position = new Vector3(0, 6, 0);

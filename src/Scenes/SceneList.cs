@@ -33,6 +33,14 @@ public static class SceneList
 		return Obj(name, parent).AddComponent<T>();
 	}
 
+	// The camera Camera.main finds.
+	public static void MainCamera(Vector3 position)
+	{
+		var camera = Add<Camera>("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = position;
+	}
+
 	// Prefabs are templates under an inactive holder, so their copies come out active.
 	public static Transform PrefabHolder()
 	{
