@@ -1,28 +1,11 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // T1-T3: each demo scene as built, run from its start; N1: the name generator.
 public class DemoTests : EngineTest
 {
-	readonly List<string> logs = new List<string>();
-
-	public DemoTests()
-	{
-		Engine.LogHandler = logs.Add;
-	}
-
 	static Transform Find(string name) { return GameObject.Find(name).transform; }
-
-	static void Tap(string caption)
-	{
-		GUI.QueueTap(GUI.LastFrame.First(r => r.kind == "Button" && r.text == caption).screenRect.center);
-		Engine.Step();
-	}
-
-	static void Click(string button) { GameObject.Find(button).GetComponent<Button>().onClick.Invoke(); }
 
 	[Fact]
 	public void Testing243ScalesTheCubeThenTheLightRangeRisesAndFalls()
@@ -66,7 +49,7 @@ public class DemoTests : EngineTest
 	{
 		Engine.LoadScene("TestingDescr");
 		Engine.Step();
-		Click("StartTween");
+		Click("StartTween", 0);
 		Engine.Run(0.5f);
 		Click("CheckTweenDescr");
 		Engine.Run(0.6f);
@@ -137,7 +120,7 @@ public class DemoTests : EngineTest
 		Engine.LoadScene(scene);
 		Engine.Run(1f);
 		Assert.Equal(0, Find("cube1").position.y);
-		Tap("Play");
+		Tap("Play", 1);
 		Engine.Run(0.5f);
 		Assert.True(Find("cube1").position == new Vector3(-1, 8, 0));
 		Assert.Equal(Color.magenta, Find("cube1").GetComponent<Renderer>().sharedMaterial.color);

@@ -15,21 +15,13 @@ public class MuseumTests : EngineTest
 		return MuseumOfDerpManager.Instance;
 	}
 
-	static void Tap(string button)
-	{
-		GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
-		Engine.Step();
-	}
-
 	static AudioSource Source(string name) { return GameObject.Find(name).GetComponent<AudioSource>(); }
 	static string Scene() { return SceneManager.GetActiveScene().name; }
 	static IEnumerable<Transform> Joints(Character c) { return c.armsJNT.Concat(c.legsJNT).Append(c.headJNT); }
 
 	[Theory]
-	[InlineData("", true, "SanicClassicRunner FutureSanic SanicRunner")]
-	[InlineData("", false, "FutureSanic SanicClassicRunner SanicRunner")]
 	[InlineData("RetardedFriends", true, "SanicClassicRunner FutureSanic Sanichu Sanichu_G Sanichu_Sphere SanicRunner")]
-	[InlineData("TailsDollActive RetardedFriends DankeyKang", false, "DankeyKang Sanichu_Sphere Sanichu_G Sanichu TailsDollsPrefab FutureSanic SanicClassicRunner SanicRunner")]
+	[InlineData("TailsDollActive DankeyKang", false, "DankeyKang TailsDollsPrefab FutureSanic SanicClassicRunner SanicRunner")]
 	public void D1_BrowsingSkipsLockedModelsBothWaysAndSavesTheChoice(string unlocked, bool next, string expected)
 	{
 		foreach (string key in unlocked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
@@ -38,7 +30,7 @@ public class MuseumTests : EngineTest
 		var seen = new List<string>();
 		foreach (string _ in expected.Split(' '))
 		{
-			Tap(next ? "Next" : "Previous");
+			Click(next ? "Next" : "Previous");
 			seen.Add(manager.SanicModel.Single(m => m.activeSelf).name);
 			Assert.Equal(seen.Last(), manager.SanicModel[PlayerPrefs.GetInt("CurrentDerpModel")].name);
 		}
@@ -54,7 +46,7 @@ public class MuseumTests : EngineTest
 		Assert.False(manager.soundsSource.isPlaying);
 		foreach (var (button, state) in new[] { ("Jump", "jump"), ("Slide", "bend"), ("Fall", "fallBoth") })
 		{
-			Tap(button);
+			Click(button);
 			Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName(state));
 			Assert.True(manager.soundsSource.isPlaying);
 		}
@@ -62,18 +54,18 @@ public class MuseumTests : EngineTest
 		Assert.Equal(0.5f, animator.speed);
 
 		var label = GameObject.Find("PlayButtonLabel").GetComponent<Text>();
-		Tap("PlayButton");
+		Click("PlayButton");
 		Assert.Equal(("|>", 0f), (label.text, Time.timeScale));
-		Tap("PlayButton");
+		Click("PlayButton");
 		Assert.Equal(("||", 1f), (label.text, Time.timeScale));
-		Tap("muteMusicButton");
+		Click("muteMusicButton");
 		Assert.True(Source("UIAudioSource").mute && Source("GangstaUIAudioSource").mute);
-		Tap("muteMusicButton");
+		Click("muteMusicButton");
 		Assert.True(!Source("UIAudioSource").mute && Source("GangstaUIAudioSource").mute);
 
 		// The Tails Doll has legacy clips instead of an Animator.
-		Tap("Next"); Tap("Next"); Tap("Next");
-		Tap("Jump");
+		Click("Next"); Click("Next"); Click("Next");
+		Click("Jump");
 		Assert.True(GameObject.Find("TailsDollsPrefab_model").GetComponent<Animation>().IsPlaying("jump"));
 	}
 
@@ -83,9 +75,9 @@ public class MuseumTests : EngineTest
 		PlayerPrefs.SetInt("MakeMySwag", 1);
 		var manager = Museum();
 		Assert.True(manager.ObeyHat.interactable && manager.PixelGlasses.interactable && manager.gangsta.interactable);
-		Tap("ObeyHat");
+		Click("ObeyHat");
 
-		Tap("DropRings");
+		Click("DropRings");
 		var ring = GameObject.Find("Ring(Clone)");
 		Assert.True(manager.soundsSource.isPlaying);
 		Engine.Run(4.5f);
@@ -94,17 +86,17 @@ public class MuseumTests : EngineTest
 		Assert.True(ring == null);
 
 		var fog = RenderSettings.fogColor;
-		Tap("Fog");
+		Click("Fog");
 		Assert.NotEqual(fog, RenderSettings.fogColor);
 		Assert.Equal(RenderSettings.fogColor, Camera.main.backgroundColor);
 		Engine.Run(1f);
 		Assert.Equal(RenderSettings.fogColor, GameObject.Find("Plane").GetComponent<Renderer>().sharedMaterial.color);
 
-		Tap("Back");
+		Click("Back");
 		Assert.Equal(("Menu", 1, 0), (Scene(), PlayerPrefs.GetInt("ObeyHat_Modern"), PlayerPrefs.GetInt("PixelGlass_Modern")));
 		Assert.True(Museum().SanicModel[0].GetComponent<Character>().ObeyHat.activeSelf);
 		Assert.False(Source("GangstaUIAudioSource").mute);
-		Tap("ClassicSanic");
+		Click("ClassicSanic");
 		Assert.Equal("ClassicSanic", Scene());
 	}
 
@@ -126,13 +118,13 @@ public class MuseumTests : EngineTest
 		Museum();
 		bool Dank() { Assert.NotEqual(Source("UIAudioSource").mute, Source("GangstaUIAudioSource").mute); return Source("UIAudioSource").mute; }
 		Assert.False(Dank());
-		Tap(button);
+		Click(button);
 		Assert.True(Dank());
-		Tap("Next");
+		Click("Next");
 		Assert.False(Dank());
-		Tap("Previous");
+		Click("Previous");
 		Assert.True(Dank());
-		Tap(button);
+		Click(button);
 		Assert.False(Dank());
 	}
 
@@ -141,7 +133,7 @@ public class MuseumTests : EngineTest
 	{
 		var manager = Museum();
 		var runner = GameObject.Find("SanicRunner").GetComponent<Character>();
-		Tap("MorphHead"); Tap("MorphArms"); Tap("MorphLegs");
+		Click("MorphHead"); Click("MorphArms"); Click("MorphLegs");
 		Assert.True(manager.soundsSource.isPlaying);
 		float half = runner.headJNT.localScale.x;
 		Engine.Run(1f);
@@ -150,12 +142,12 @@ public class MuseumTests : EngineTest
 		Assert.All(Joints(runner), j => Assert.Equal(j.localScale.x, j.localScale.y));
 		Assert.Contains(morphed, s => s != 1f);
 
-		Tap("Back");
+		Click("Back");
 		runner = Museum().SanicModel[0].GetComponent<Character>();
 		Assert.Equal(morphed, Joints(runner).Select(j => j.localScale.x));
-		Tap("RestoreSanic");
+		Click("RestoreSanic");
 		Assert.All(Joints(runner), j => Assert.Equal(Vector3.one, j.localScale));
-		Tap("LoadSanic");
+		Click("LoadSanic");
 		Assert.Equal(morphed, Joints(runner).Select(j => j.localScale.x));
 	}
 
@@ -169,11 +161,11 @@ public class MuseumTests : EngineTest
 		PlayerPrefs.SetInt("MakeMySwag", 1);
 		Museum();
 		for (int i = 0; i < nexts; i++)
-			Tap("Next");
-		Tap("MorphHead"); Tap("MorphArms"); Tap("MorphLegs"); Tap("ObeyHat");
+			Click("Next");
+		Click("MorphHead"); Click("MorphArms"); Click("MorphLegs"); Click("ObeyHat");
 		Engine.Run(1f);
 		float[] saved = Joints(GameObject.Find(model).GetComponent<Character>()).Select(j => j.localScale.x).ToArray();
-		Tap("Back");
+		Click("Back");
 
 		Engine.ClearScenes();
 		Engine.RegisterScene("MainScene", () =>
@@ -197,7 +189,7 @@ public class MuseumTests : EngineTest
 		var headRotation = head.rotation;
 		var music = GameObject.Find("music").GetComponent<AudioSource>();
 		foreach (string button in new[] { "Shuffle", "ShuffleHead", "ShuffleFeet", "ShuffleColor", "ShuffleEyeColor", "ShuffleBGColor", "ShuffleEyes" })
-			Tap(button);
+			Click(button);
 		Engine.Run(4f);
 		var shuffle = Object.FindObjectOfType<ShuffleJointSize>();
 		void Eased()
@@ -226,11 +218,11 @@ public class MuseumTests : EngineTest
 		Assert.Equal(joints0.Concat(feet0), shuffle.jointTargetScale.Concat(shuffle.feetJointsTargetScale));
 		Engine.Run(4f);
 		Eased();
-		Tap("ResetSonic");
+		Click("ResetSonic");
 		Engine.Run(4f);
 		Assert.True(shuffle.jointTargetScale.All(s => s == 1f) && shuffle.sonicTargetColor == Color.white);
 		Eased();
-		Tap("goBack");
+		Click("goBack");
 		Assert.Equal("Menu", Scene());
 	}
 

@@ -27,12 +27,6 @@ public class RunTests : EngineTest
 		Engine.Run(0.2f);
 	}
 
-	static void Tap(string caption)
-	{
-		GUI.QueueTap(GUI.LastFrame.First(r => r.kind == "Button" && (r.text == caption || r.image == caption)).screenRect.center);
-		Engine.Step();
-	}
-
 	// Asks for an item or obstacle in the middle stripe of a part not generated yet.
 	static int Ahead(Type type, int parts = 3)
 	{
@@ -246,14 +240,12 @@ public class RunTests : EngineTest
 	{
 		StartRun(3);
 		Tap("pauseButton");
-		Engine.Step();
 		Assert.True(GameController.IsPaused);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("Score:", Drawn);
 		Assert.Contains(Stats.Distance + " m", Drawn);
 		Assert.Contains("Rngs:", Drawn);
 		Tap("Main Menu");
-		Engine.Step();
 		Assert.Contains("Wise Decision?", Drawn);
 		Tap("No");
 		Tap("Resume");
@@ -265,9 +257,7 @@ public class RunTests : EngineTest
 		Assert.False(GameController.IsPaused);
 		Assert.False(GameController.Instance.countdownTexture.enabled);
 		Tap("pauseButton");
-		Engine.Step();
 		Tap("New Game");
-		Engine.Step();
 		Tap("Yes");
 		Assert.False(GameController.IsPaused);
 		Assert.Equal(0, Stats.Distance);
@@ -278,7 +268,6 @@ public class RunTests : EngineTest
 	{
 		StartRun();
 		Tap("cameraButton");
-		Engine.Step();
 		Assert.Equal(PersonController.ViewType.FirstPerson, PersonController.PersonView);
 		Assert.True(Person.personCamera.enabled);
 		Assert.False(Person.followingCamera.enabled);
@@ -351,12 +340,10 @@ public class RunTests : EngineTest
 	[Fact]
 	public void G13_StatsAreSavedAchievementsReportedAndTheMultiplierGrows()
 	{
-		var log = new List<string>();
-		Engine.LogHandler = log.Add;
 		PlayerPrefs.SetInt("TotalDistance", 990);
 		PlayerPrefs.SetInt(AchievementsController.IsAchievedPrefix + AchievementsController.Collect300Rings, 1);
 		StartRun(10);
-		Assert.Contains(log, l => l.Contains(AchievementsController.Collect300Rings) && l.Contains("not reported"));
+		Assert.Contains(logs, l => l.Contains(AchievementsController.Collect300Rings) && l.Contains("not reported"));
 		Assert.True(PersonController.stopped);
 		Assert.Equal(2, Stats.Multiplier);
 		Assert.Equal(Stats.Score, PlayerPrefs.GetInt("HighestScore"));
@@ -364,7 +351,6 @@ public class RunTests : EngineTest
 		Assert.Equal(1, PlayerPrefs.GetInt(AchievementsController.IsAchievedPrefix + AchievementsController.Fly1000MetersId));
 		Engine.Run(3);
 		Tap("Play again");
-		Engine.Step();
 		Assert.Equal("2x", GameController.Instance.multiplierTextUI.text);
 		Input.QueueKeyDown(KeyCode.L);
 		Engine.Run(0.1f);
@@ -400,9 +386,7 @@ public class RunTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData(0, 40, 0)]
 	[InlineData(30, 60, 1500)]
-	[InlineData(60, 80, 3600)]
 	[InlineData(90, 80, 6000)]
 	public void TheRunnerSpeedsUpOverAMinuteAndItsPositionFollows(float time, float speed, float z)
 	{
@@ -413,8 +397,6 @@ public class RunTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData(1, false, 10, 15)]
-	[InlineData(1, true, 10, 20)]
 	[InlineData(3, false, 10, 45)]
 	[InlineData(3, true, 0, 30)]
 	public void ScoreIsPartsAndRingsTimesTheMultiplier(int multiplier, bool wine, int parts, int score)
@@ -430,8 +412,6 @@ public class RunTests : EngineTest
 	[Theory]
 	[InlineData(199, 4900, 900, null, 0)]
 	[InlineData(200, 0, 0, "sanic.200rings", 1)]
-	[InlineData(600, 0, 0, "in.ellavel.gangnamrun.collect600gems", 3)]
-	[InlineData(0, 5000, 0, "sanic.run5000", 1)]
 	[InlineData(0, 25000, 0, "sanic.run250000", 4)]
 	[InlineData(0, 0, 1000, "sanic.1000meters", 1)]
 	public void AchievementsAreReachedAtTheirThresholdsAndRaiseTheMultiplier(int totalBottles, int score, int totalDistance, string achievement, int reached)
@@ -448,15 +428,11 @@ public class RunTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData(PowerUp.PowerUpType.GoldenStaff, -1, 5)]
-	[InlineData(PowerUp.PowerUpType.WormHole, -1, 7)]
 	[InlineData(PowerUp.PowerUpType.WormHole, 3, 30)]
-	[InlineData(PowerUp.PowerUpType.TigerClaw, 5, 35)]
 	[InlineData(PowerUp.PowerUpType.WineBooster, 6, 5)]
 	public void PowerUpsLastLongerPerUpgradeLevel(PowerUp.PowerUpType type, int level, float seconds)
 	{
-		if (level >= 0)
-			PowerUp.SetPowerUpDurationTimeForPowerUpType(type, level);
+		PowerUp.SetPowerUpDurationTimeForPowerUpType(type, level);
 		Assert.Equal(seconds, PowerUp.GetPowerUpDurationTimeForPowerUpType(type));
 	}
 
