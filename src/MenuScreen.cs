@@ -3,10 +3,8 @@ using UnityEngine;
 
 public class MenuScreen : MonoBehaviour
 {
-	public delegate void MenuScreenGUIHandler(bool handleTap);
-
-	public event MenuScreenGUIHandler OnScrollViewGUI;
-	public event MenuScreenGUIHandler OnNonScrollViewGUI;
+	public event System.Action<bool> OnScrollViewGUI;
+	public event System.Action<bool> OnNonScrollViewGUI;
 
 	public GUISkin menuSkin;
 	public string title;
@@ -38,15 +36,13 @@ public class MenuScreen : MonoBehaviour
 			YesNo
 		}
 
-		public delegate void DialogCallback();
-
 		public string Title { get; set; }
 		public string Text { get; set; }
 		public DialogButtonsType ButtonsType { get; set; }
-		public DialogCallback OnConfirm { get; set; }
+		public System.Action OnConfirm { get; set; }
 	}
 
-	public void ShowDialog(string title, string text, DialogInfo.DialogButtonsType buttonsType, DialogInfo.DialogCallback onConfirm = null)
+	public void ShowDialog(string title, string text, DialogInfo.DialogButtonsType buttonsType, System.Action onConfirm = null)
 	{
 		this.dialog = new DialogInfo() { Title = title, Text = text, ButtonsType = buttonsType, OnConfirm = onConfirm };
 	}
@@ -118,7 +114,7 @@ public class MenuScreen : MonoBehaviour
 
 	private void CloseDialog(bool confirmed)
 	{
-		DialogInfo.DialogCallback onConfirm = this.dialog.OnConfirm;
+		System.Action onConfirm = this.dialog.OnConfirm;
 
 		this.dialog = null;
 

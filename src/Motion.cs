@@ -17,9 +17,7 @@ public class Motion : MonoBehaviour
 
 	public enum FunctionType { Linear, Smooth, SquareRoot }
 
-	public delegate void MotionEventHandler();
-
-	public event MotionEventHandler OnEnd;
+	public event System.Action OnEnd;
 
 	public Vector3 AbstractVector { get; private set; }
 

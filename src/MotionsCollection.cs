@@ -6,9 +6,7 @@ using System.Collections.Generic;
 
 public class MotionsCollection
 {
-	public delegate void MotionsEventHandler();
-
-	public event MotionsEventHandler OnMotionsEnd;
+	public event System.Action OnMotionsEnd;
 
 	private readonly List<Motion> motions = new List<Motion>();
 	private int running;

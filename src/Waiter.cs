@@ -6,9 +6,7 @@ using UnityEngine;
 
 public class Waiter : MonoBehaviour
 {
-	public delegate void WaiterEventHandler();
-
-	public event WaiterEventHandler OnEnd;
+	public event System.Action OnEnd;
 
 	public float WaitingTime { get; set; }
 
