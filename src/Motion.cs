@@ -17,9 +17,7 @@ public class Motion : MonoBehaviour
 
 	public enum FunctionType { Linear, Smooth, SquareRoot }
 
-	public delegate void MotionEventHandler();
-
-	public event MotionEventHandler OnEnd;
+	public event System.Action OnEnd;
 
 	public Vector3 AbstractVector { get; private set; }
 
@@ -41,14 +39,14 @@ public class Motion : MonoBehaviour
 		motion.function = function;
 		motion.time = time;
 		motion.delay = delay;
-		motion.from = first;
+		motion.from = behaviour == BehaviourType.FromTo ? first : Vector3.zero;
 		motion.to = behaviour == BehaviourType.FromTo ? second : first;
 		motion.local = local;
 		motion.realTime = realTime;
 		motion.loop = loop;
 		motion.onlyX = onlyX;
 		motion.onlyY = onlyY;
-		motion.AbstractVector = behaviour == BehaviourType.FromTo ? first : Vector3.zero;
+		motion.AbstractVector = motion.from;
 		return motion;
 	}
 
@@ -76,10 +74,6 @@ public class Motion : MonoBehaviour
 			{
 				from = applied;
 			}
-		}
-		else if (behaviour == BehaviourType.To)
-		{
-			from = AbstractVector;
 		}
 	}
 
@@ -151,7 +145,6 @@ public class Motion : MonoBehaviour
 			return;
 		}
 
-		enabled = false;
 		Destroy(this);
 		if (OnEnd != null)
 		{

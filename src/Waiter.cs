@@ -6,9 +6,7 @@ using UnityEngine;
 
 public class Waiter : MonoBehaviour
 {
-	public delegate void WaiterEventHandler();
-
-	public event WaiterEventHandler OnEnd;
+	public event System.Action OnEnd;
 
 	public float WaitingTime { get; set; }
 
@@ -22,7 +20,6 @@ public class Waiter : MonoBehaviour
 			return;
 		}
 
-		enabled = false;
 		Destroy(this);
 		if (OnEnd != null)
 		{
