@@ -1,9 +1,11 @@
 /*
- * Turns touch drags into swipes. A drag starts when a finger touches the screen and is judged when
- * it is let go: if it went at least SwipeMinLength (measured on a 1024-wide screen) it is a swipe in
- * its main direction, which IsInput reports during that frame only. IsInput's maxTime limits how
- * long the drag may have taken (SwipeMaxTime by default, any time when negative); time here is real
- * time, so swipes work while the game is paused.
+ * Turns touch and mouse drags into swipes. A drag starts when a finger touches the screen (or, with
+ * no finger on it, when the left mouse button goes down) and is judged when it is let go: if it
+ * went at least SwipeMinLength (measured on a 1024-wide screen) it is a swipe in its main
+ * direction, which IsInput reports during that frame only. Touch screens also send the finger as a
+ * mouse, so a mouse press made while a finger is down is ignored and each swipe counts once.
+ * IsInput's maxTime limits how long the drag may have taken (SwipeMaxTime by default, any time
+ * when negative); time here is real time, so swipes work while the game is paused.
  * IsTouchHandled tells that the touch let go in this frame was a swipe, so a button under it can
  * ignore the tap.
  */
@@ -19,7 +21,7 @@ public class InputController : MonoBehaviour
 	private const float SwipeMaxTime = 0.5f;
 
 	private int processedFrame = -1;
-	private bool tracking;
+	private bool tracking, trackingTouch;
 	private Vector2 startPosition;
 	private float startTime;
 	private bool swiped;
@@ -59,28 +61,43 @@ public class InputController : MonoBehaviour
 		}
 		processedFrame = Time.frameCount;
 		swiped = false;
-		if (Input.touchCount == 0)
+
+		if (Input.touchCount > 0)
 		{
-			return;
+			Touch touch = Input.GetTouch(0);
+			if (touch.phase == TouchPhase.Began)
+			{
+				Begin(touch.position, true);
+			}
+			else if (tracking && trackingTouch && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled))
+			{
+				End(touch.position, touch.phase == TouchPhase.Ended);
+			}
+		}
+		else if (Input.GetMouseButtonDown(0))
+		{
+			Begin(Input.mousePosition, false);
 		}
 
-		Touch touch = Input.GetTouch(0);
-		if (touch.phase == TouchPhase.Began)
+		if (tracking && !trackingTouch && Input.GetMouseButtonUp(0))
 		{
-			tracking = true;
-			startPosition = touch.position;
-			startTime = Time.unscaledTime;
-		}
-		else if (tracking && touch.phase == TouchPhase.Ended)
-		{
-			tracking = false;
-			End(touch.position - startPosition);
+			End(Input.mousePosition, true);
 		}
 	}
 
-	private void End(Vector2 delta)
+	private void Begin(Vector2 position, bool touch)
 	{
-		if (delta.magnitude < Tools.ScaleScalar(SwipeMinLength))
+		tracking = true;
+		trackingTouch = touch;
+		startPosition = position;
+		startTime = Time.unscaledTime;
+	}
+
+	private void End(Vector2 position, bool judge)
+	{
+		tracking = false;
+		Vector2 delta = position - startPosition;
+		if (!judge || delta.magnitude < Tools.ScaleScalar(SwipeMinLength))
 		{
 			return;
 		}
