@@ -15,16 +15,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, bool hasPose, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject;
-            if (ReferenceEquals(source, null) && original is Component) source = ((Component)original).gameObject;
-            if (ReferenceEquals(source, null))
-            {
-                Object asset = (Object)CloneMemberwise(original);
-                asset.instanceId = Object.nextInstanceId++;
-                asset.destroyed = false;
-                asset.name = original.name + "(Clone)";
-                return asset;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
 
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<KeyValuePair<Component, Component>>();
@@ -94,8 +85,8 @@ namespace UnityEngine
                 f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
-        // Fields copied for a type: all instance fields of stand-in types, serialized fields of game types;
-        // the core's own bookkeeping (Object, Component, Behaviour, MonoBehaviour, Transform) is not copied.
+        // Fields copied for a component or [Serializable] type: all instance fields of stand-in types, serialized
+        // fields of game types; the core's own bookkeeping (Object, Component, Behaviour, MonoBehaviour, Transform) is not copied.
         static FieldInfo[] FieldsOf(Type type)
         {
             FieldInfo[] fields;
@@ -168,24 +159,8 @@ namespace UnityEngine
                 ? RuntimeHelpers.GetUninitializedObject(type)
                 : Activator.CreateInstance(type);
             if (!type.IsValueType) map[value] = copy;
-            for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
-            {
-                bool stub = t.Assembly == stubAssembly;
-                foreach (FieldInfo f in t.GetFields(InstanceFields))
-                {
-                    if (f.IsLiteral) continue;
-                    if (!stub && (f.IsDefined(typeof(NonSerializedAttribute), false) || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
-                    f.SetValue(copy, CopyValue(f.GetValue(value), map));
-                }
-            }
+            foreach (FieldInfo f in FieldsOf(type)) f.SetValue(copy, CopyValue(f.GetValue(value), map));
             return copy;
-        }
-
-        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        static object CloneMemberwise(object o)
-        {
-            return memberwiseClone.Invoke(o, null);
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's player loop (engine stand-in: the host's API; scenes built in code, fixed 1/30 s frames, lifecycle messages by reflection).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -20,12 +19,11 @@ namespace UnityEngine
         // Above zero while a scene is built or a copy is made: Awake/OnEnable wait.
         internal static int suspend;
         internal static int activeSceneIndex = -1;
-        internal static string activeSceneName = "";
 
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methodCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
-        static List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
         static bool busy;
         static int pendingLoad = -1;
         static string dataPath;
@@ -64,7 +62,7 @@ namespace UnityEngine
         // By name, or by build index written as a number.
         public static void LoadScene(string name)
         {
-            int index = SceneIndex(name);
+            int index = scenes.FindIndex(s => s.Key == name);
             if (index < 0 && !int.TryParse(name, out index)) index = -1;
             if (index < 0) Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
             else LoadScene(index);
@@ -82,7 +80,6 @@ namespace UnityEngine
             foreach (GameObject go in gameObjects.ToArray())
                 if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.dontDestroyOnLoad) DestroyNow(go);
             activeSceneIndex = index;
-            activeSceneName = scenes[index].Key;
             suspend++;
             try
             {
@@ -117,13 +114,6 @@ namespace UnityEngine
             else LoadScene(index);
         }
 
-        internal static int SceneIndex(string name)
-        {
-            for (int i = 0; i < scenes.Count; i++)
-                if (scenes[i].Key == name) return i;
-            return -1;
-        }
-
         internal static string SceneName(int index)
         {
             return index >= 0 && index < scenes.Count ? scenes[index].Key : "";
@@ -146,43 +136,18 @@ namespace UnityEngine
                 Component c = components[i];
                 if (!c.activeState || c.started) continue;
                 c.started = true;
-                MethodInfo start = c.messages.Start;
-                if (start == null) continue;
-                object result = Call(c, start, null);
-                if (result is IEnumerator && c is MonoBehaviour && c.activeState)
-                    ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+                if (c.messages.Start != null) Call(c, c.messages.Start, null);
             }
 
-            for (int i = 0; i < components.Count; i++)
-            {
-                Component c = components[i];
-                if (c.messages.FixedUpdate != null && c.activeState && c.started) Call(c, c.messages.FixedUpdate, null);
-            }
+            Send(m => m.FixedUpdate);
             Physics.Step();
-
-            for (int i = 0; i < components.Count; i++)
-            {
-                Component c = components[i];
-                if (c.messages.Update != null && c.activeState && c.started) Call(c, c.messages.Update, null);
-            }
-
+            Send(m => m.Update);
             Coroutines.Resume();
-
-            for (int i = 0; i < components.Count; i++)
-            {
-                Component c = components[i];
-                if (c.messages.LateUpdate != null && c.activeState && c.started) Call(c, c.messages.LateUpdate, null);
-            }
-
+            Send(m => m.LateUpdate);
             GUI.BeginFrame();
-            for (int i = 0; i < components.Count; i++)
-            {
-                Component c = components[i];
-                if (c.messages.OnGUI != null && c.activeState && c.started) Call(c, c.messages.OnGUI, null);
-            }
+            Send(m => m.OnGUI);
             GUI.EndFrame();
 
-            Coroutines.EndFrame();
             ProcessDestroys();
             busy = false;
             if (pendingLoad >= 0)
@@ -194,6 +159,17 @@ namespace UnityEngine
             Compact();
         }
 
+        // Calls a per-frame message on every started component that is active and enabled.
+        static void Send(Func<Messages, MethodInfo> message)
+        {
+            for (int i = 0; i < components.Count; i++)
+            {
+                Component c = components[i];
+                MethodInfo m = message(c.messages);
+                if (m != null && c.activeState && c.started) Call(c, m, null);
+            }
+        }
+
         public static void Reset()
         {
             busy = true;
@@ -202,21 +178,14 @@ namespace UnityEngine
             gameObjects.Clear();
             components.Clear();
             Coroutines.running.Clear();
-            Coroutines.invokes.Clear();
             pendingDestroys.Clear();
             pendingLoad = -1;
             suspend = 0;
             activeSceneIndex = -1;
-            activeSceneName = "";
             Time.Reset();
             Input.Reset();
-            ReloadPrefs();
-            busy = false;
-        }
-
-        public static void ReloadPrefs()
-        {
             PlayerPrefs.Load();
+            busy = false;
         }
 
         internal static Messages MessagesOf(Type type)
@@ -250,7 +219,7 @@ namespace UnityEngine
             return null;
         }
 
-        // A method by name with no or one parameter (SendMessage, Invoke, StartCoroutine by name).
+        // A method by name with no or one parameter (SendMessage, StartCoroutine by name).
         internal static MethodInfo FindMethod(Type type, string name)
         {
             var key = new KeyValuePair<Type, string>(type, name);
@@ -353,26 +322,16 @@ namespace UnityEngine
                 if (child.m_gameObject.m_activeSelf) CollectActiveSelf(child.m_gameObject, list);
         }
 
-        internal static void QueueDestroy(Object obj, float t)
+        internal static void QueueDestroy(Object obj)
         {
-            pendingDestroys.Add(new KeyValuePair<Object, double>(obj, Time.timeD + t));
+            pendingDestroys.Add(obj);
         }
 
+        // Destroys queued meanwhile (by OnDestroy) go in the same pass.
         static void ProcessDestroys()
         {
-            while (pendingDestroys.Count > 0)
-            {
-                var due = new List<Object>();
-                var keep = new List<KeyValuePair<Object, double>>();
-                foreach (var p in pendingDestroys)
-                {
-                    if (p.Value <= Time.timeD + 1e-6) due.Add(p.Key);
-                    else keep.Add(p);
-                }
-                pendingDestroys = keep;
-                if (due.Count == 0) break;
-                foreach (Object o in due) DestroyNow(o);
-            }
+            for (int i = 0; i < pendingDestroys.Count; i++) DestroyNow(pendingDestroys[i]);
+            pendingDestroys.Clear();
         }
 
         internal static void DestroyNow(Object obj)
@@ -387,15 +346,8 @@ namespace UnityEngine
                 foreach (GameObject g in list)
                     foreach (Component c in g.components.ToArray()) Deactivate(c);
                 foreach (GameObject g in list)
-                {
                     foreach (Component c in g.components.ToArray())
-                    {
-                        if (c.destroyed) continue;
-                        if (c.awoken && c.messages.OnDestroy != null) Call(c, c.messages.OnDestroy, null);
-                        c.destroyed = true;
-                        if (c is MonoBehaviour) Coroutines.StopAll((MonoBehaviour)c);
-                    }
-                }
+                        if (!c.destroyed) Kill(c);
                 foreach (GameObject g in list) g.destroyed = true;
                 Transform parent = go.transform.m_parent;
                 if (!ReferenceEquals(parent, null)) parent.children.Remove(go.transform);
@@ -407,12 +359,18 @@ namespace UnityEngine
             else if (!ReferenceEquals(component, null))
             {
                 Deactivate(component);
-                if (component.awoken && component.messages.OnDestroy != null) Call(component, component.messages.OnDestroy, null);
-                component.destroyed = true;
-                if (component is MonoBehaviour) Coroutines.StopAll((MonoBehaviour)component);
+                Kill(component);
                 component.m_gameObject.components.Remove(component);
             }
             else obj.destroyed = true;
+        }
+
+        // OnDestroy if it woke, then the component is gone and its coroutines stop.
+        static void Kill(Component c)
+        {
+            if (c.awoken && c.messages.OnDestroy != null) Call(c, c.messages.OnDestroy, null);
+            c.destroyed = true;
+            if (c is MonoBehaviour) Coroutines.StopAll((MonoBehaviour)c);
         }
 
         static void CollectAll(GameObject go, List<GameObject> list)

@@ -6,12 +6,7 @@ namespace UnityEngine
 {
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
-        Cylinder,
-        Cube,
-        Plane,
-        Quad
+        Cube
     }
 
     public enum SendMessageOptions
@@ -30,11 +25,6 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(typeof(Transform), name) { }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(Type transformType, string name)
         {
@@ -160,14 +150,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            for (int i = 0; i < components.Count; i++)
-                for (Type t = components[i].GetType(); t != null; t = t.BaseType)
-                    if (t.Name == type) return components[i];
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var result = new List<T>();
@@ -176,26 +158,14 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        // Depth first: this object's components, then each active child's tree in order.
+        public T GetComponentInChildren<T>()
         {
-            T[] found = GetComponentsInChildren<T>(includeInactive);
-            return found.Length > 0 ? found[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var result = new List<T>();
-            CollectInChildren(this, includeInactive, result);
-            return result.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> result)
-        {
-            if (!includeInactive && !go.activeInHierarchy) return;
-            foreach (Component c in go.components)
-                if (c is T) result.Add((T)(object)c);
-            foreach (Transform child in go.m_transform.children)
-                CollectInChildren(child.m_gameObject, includeInactive, result);
+            if (!activeInHierarchy) return default(T);
+            T found = GetComponent<T>();
+            for (int i = 0; i < m_transform.children.Count && found == null; i++)
+                found = m_transform.children[i].m_gameObject.GetComponentInChildren<T>();
+            return found;
         }
 
         public T GetComponentInParent<T>()
@@ -217,7 +187,6 @@ namespace UnityEngine
                     if (go.name == name && go.activeInHierarchy) return go;
                 return null;
             }
-            bool rooted = name.StartsWith("/");
             string[] parts = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return null;
             foreach (GameObject go in All)
@@ -230,21 +199,8 @@ namespace UnityEngine
                     t = t.m_parent;
                     match = !ReferenceEquals(t, null) && t.name == parts[i];
                 }
-                if (match && rooted && !ReferenceEquals(t.m_parent, null)) match = false;
                 if (match) return go;
             }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in All)
-                if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
         }
 
@@ -256,39 +212,22 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        // Calls the method on every component of this object that has it (0 or 1 parameter).
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        bool Broadcast(string methodName, object value)
-        {
-            bool any = Deliver(methodName, value);
-            foreach (Transform child in m_transform.children.ToArray())
-                any |= child.m_gameObject.Broadcast(methodName, value);
-            return any;
-        }
-
-        // Calls the method on every component of this object that has it (0 or 1 parameter).
-        internal bool Deliver(string methodName, object value)
-        {
-            if (destroyed || !activeInHierarchy) return false;
             bool any = false;
-            foreach (Component c in components.ToArray())
+            if (!destroyed && activeInHierarchy)
             {
-                var m = Engine.FindMethod(c.GetType(), methodName);
-                if (m == null || c.destroyed) continue;
-                any = true;
-                Engine.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
+                foreach (Component c in components.ToArray())
+                {
+                    var m = Engine.FindMethod(c.GetType(), methodName);
+                    if (m == null || c.destroyed) continue;
+                    any = true;
+                    Engine.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
+                }
             }
-            return any;
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject CreatePrimitive(PrimitiveType type)

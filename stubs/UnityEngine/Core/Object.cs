@@ -6,9 +6,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal static int nextInstanceId = 1;
-
-        internal int instanceId = nextInstanceId++;
         internal bool destroyed;
         string m_name = "";
 
@@ -33,7 +30,7 @@ namespace UnityEngine
             return !ReferenceEquals(o, null) && this == o;
         }
 
-        public override int GetHashCode() { return instanceId; }
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public static implicit operator bool(Object exists)
         {
@@ -50,64 +47,30 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, true, false, default(Vector3), default(Quaternion));
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, false, default(Vector3), default(Quaternion));
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion));
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, true, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
+            return (T)Cloner.Clone(original, null, true, false, default(Vector3), default(Quaternion));
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
+            return (T)Cloner.Clone(original, parent, worldPositionStays, false, default(Vector3), default(Quaternion));
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation);
+            return (T)Cloner.Clone(original, null, true, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return (T)Instantiate((Object)original, position, rotation, parent);
+            return (T)Cloner.Clone(original, parent, true, true, position, rotation);
         }
 
+        // At the end of the frame.
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (obj) Engine.QueueDestroy(obj, t);
+            if (obj) Engine.QueueDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -118,7 +81,6 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
-            if (ReferenceEquals(go, null) && target is Component) go = ((Component)target).gameObject;
             if (!go) return;
             if (go.transform.parent != null)
             {
@@ -130,12 +92,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
+            T[] all = FindObjectsOfType<T>();
             return all.Length > 0 ? all[0] : null;
         }
 
@@ -147,11 +104,6 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
             var found = new List<Object>();
-            if (type.IsAssignableFrom(typeof(GameObject)))
-            {
-                foreach (GameObject go in GameObject.All)
-                    if (includeInactive || go.activeInHierarchy) found.Add(go);
-            }
             List<Component> components = Engine.components;
             for (int i = 0; i < components.Count; i++)
             {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs (engine stand-in: kept in memory, saved to <persistentDataPath>/PlayerPrefs.txt on every change).
+// Stand-in for Unity's PlayerPrefs (engine stand-in: kept in memory, saved to <Engine.DataPath>/PlayerPrefs.txt on every change).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -35,25 +35,9 @@ namespace UnityEngine
 
         public static void SetFloat(string key, float value) { Set(key, value); }
 
-        public static void SetString(string key, string value) { Set(key, value); }
-
         public static bool HasKey(string key)
         {
             return Get(key) != null;
-        }
-
-        public static void DeleteKey(string key)
-        {
-            EnsureLoaded();
-            values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            EnsureLoaded();
-            values.Clear();
-            Save();
         }
 
         public static void Save()
@@ -62,9 +46,9 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var pair in values)
             {
-                string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
-                string text = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : pair.Value.ToString();
-                sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(text)).Append('\n');
+                if (pair.Value is int) sb.Append("int\t").Append(pair.Key).Append('\t').Append((int)pair.Value);
+                else sb.Append("float\t").Append(pair.Key).Append('\t').Append(((float)pair.Value).ToString("R", CultureInfo.InvariantCulture));
+                sb.Append('\n');
             }
             Directory.CreateDirectory(Engine.DataPath);
             File.WriteAllText(FilePath, sb.ToString());
@@ -79,10 +63,8 @@ namespace UnityEngine
             {
                 string[] parts = line.Split('\t');
                 if (parts.Length != 3) continue;
-                string key = Unescape(parts[1]), text = Unescape(parts[2]);
-                if (parts[0] == "int") values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                else if (parts[0] == "float") values[key] = float.Parse(text, CultureInfo.InvariantCulture);
-                else values[key] = text;
+                if (parts[0] == "int") values[parts[1]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
+                else values[parts[1]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
             }
         }
 
@@ -103,27 +85,6 @@ namespace UnityEngine
             EnsureLoaded();
             values[key] = value;
             Save();
-        }
-
-        static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-        }
-
-        static string Unescape(string s)
-        {
-            var sb = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                char c = s[i];
-                if (c == '\\' && i + 1 < s.Length)
-                {
-                    char n = s[++i];
-                    sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-                }
-                else sb.Append(c);
-            }
-            return sb.ToString();
         }
     }
 }

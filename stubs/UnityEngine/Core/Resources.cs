@@ -1,6 +1,4 @@
 // Stand-in for Unity's Resources and TextAsset (engine stand-in: no assets ship, so Load finds nothing; text assets are made in code).
-using System.Text;
-
 namespace UnityEngine
 {
     public static class Resources
@@ -21,7 +19,5 @@ namespace UnityEngine
         }
 
         public string text { get { return m_text; } }
-
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text); } }
     }
 }

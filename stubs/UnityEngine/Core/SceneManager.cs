@@ -21,19 +21,12 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene()
         {
-            return new Scene(Engine.activeSceneName, Engine.activeSceneIndex);
+            return new Scene(Engine.SceneName(Engine.activeSceneIndex), Engine.activeSceneIndex);
         }
 
         public static void LoadScene(int sceneBuildIndex)
         {
             Engine.RequestLoad(sceneBuildIndex);
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            int index = Engine.SceneIndex(sceneName);
-            if (index < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
-            else Engine.RequestLoad(index);
         }
     }
 }

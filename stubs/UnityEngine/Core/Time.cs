@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float unscaledTime { get { return (float)unscaledTimeD; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = (float)FrameSeconds;
         public static int frameCount { get; private set; }
 
         internal static void Advance()
