@@ -1,18 +1,7 @@
-// Stand-in for Unity's AnimationCurve and Keyframe (engine stand-in: the keys as data; nothing evaluates them).
+// Stand-in for Unity's AnimationCurve (engine stand-in: the type of an inspector field that nothing reads).
 namespace UnityEngine
 {
-    public struct Keyframe
-    {
-        public float time;
-        public float value;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
     public class AnimationCurve
     {
-        public Keyframe[] keys;
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
     }
 }

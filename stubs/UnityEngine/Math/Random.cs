@@ -20,18 +20,6 @@ namespace UnityEngine
             return min + generator.Next(max - min);
         }
 
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f) return p;
-                }
-            }
-        }
-
         public static Vector3 onUnitSphere
         {
             get
@@ -41,18 +29,6 @@ namespace UnityEngine
                     Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
                     float sqr = p.sqrMagnitude;
                     if (sqr <= 1f && sqr > 1e-6f) return p / Mathf.Sqrt(sqr);
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f) return p;
                 }
             }
         }
