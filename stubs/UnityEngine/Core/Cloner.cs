@@ -144,17 +144,8 @@ namespace UnityEngine
                 return listCopy;
             }
 
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
-            {
-                IDictionary dictCopy = (IDictionary)Activator.CreateInstance(type);
-                map[value] = dictCopy;
-                foreach (DictionaryEntry e in (IDictionary)value) dictCopy[CopyValue(e.Key, map)] = CopyValue(e.Value, map);
-                return dictCopy;
-            }
-
             // [Serializable] plain classes and structs of the game or the stand-in are deep-copied; anything else is shared.
             if (!type.IsDefined(typeof(SerializableAttribute), false) || type.Namespace != null && type.Namespace.StartsWith("System")) return value;
-            if (type.IsValueType && type.Assembly == stubAssembly) return value;
             object copy = type.IsValueType || type.GetConstructor(Type.EmptyTypes) == null
                 ? RuntimeHelpers.GetUninitializedObject(type)
                 : Activator.CreateInstance(type);
