@@ -25,10 +25,10 @@ namespace UnityEngine
             return v is float ? (float)v : defaultValue;
         }
 
+        // Nothing sets a string (no SetString), so none is ever stored.
         public static string GetString(string key, string defaultValue = "")
         {
-            object v = Get(key);
-            return v is string ? (string)v : defaultValue;
+            return defaultValue;
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
