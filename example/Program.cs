@@ -29,6 +29,7 @@ public static class Program
                 case "swipe": Swipe(arg); break;
                 case "mouse": Input.QueueMouseClick(int.Parse(arg), new Vector2(Screen.width / 2f, Screen.height / 2f)); Engine.Run(0.1f); break;
                 case "tap": Console.WriteLine(Tap(arg) ? "tapped " + arg : "nothing to tap named " + arg); Engine.Run(0.1f); break;
+                case "drag": Drag(arg); Engine.Run(0.1f); break;
                 case "slide": Slide(arg); Engine.Step(); break;
                 case "screen": PrintScreen(); break;
                 case "show": Show(arg); break;
@@ -47,17 +48,20 @@ public static class Program
         Engine.Run(0.2f);
     }
 
-    static bool Tap(string name)
+    static bool Tap(string arg)
     {
+        // X#N taps the N-th match, in the order `screen` lists them.
+        string name = arg;
+        int skip = 0, hash = arg.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(arg.Substring(hash + 1), out int n)) { name = arg.Substring(0, hash); skip = n - 1; }
         // A button by caption or texture, else a label by its text (a tap where the text is drawn).
         foreach (var kind in new[] { "Button", "Label" })
-            foreach (var record in GUI.LastFrame)
-                if (record.kind == kind && (record.text == name || record.image == name))
-                {
-                    GUI.QueueTap(record.screenRect.center);
-                    return true;
-                }
-        var target = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+            foreach (var record in GUI.LastFrame.Where(r => r.kind == kind && (r.text == name || r.image == name)).Skip(skip).Take(1))
+            {
+                GUI.QueueTap(record.screenRect.center);
+                return true;
+            }
+        var target = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => go.name == name && go.activeInHierarchy).Skip(skip).FirstOrDefault();
         if (target == null) return false;
         var button = target.GetComponent<Button>();
         var toggle = target.GetComponent<Toggle>();
@@ -69,6 +73,20 @@ public static class Program
             foreach (var entry in trigger.triggers.Where(e => e.eventID == EventTriggerType.PointerClick))
                 entry.callback.Invoke(new PointerEventData(null));
         return true;
+    }
+
+    // The event system's part of a drag: the pointer moves DX, DY pixels from the object's place on the screen.
+    static void Drag(string arg)
+    {
+        var parts = arg.Split(' ');
+        string name = string.Join(" ", parts.Take(parts.Length - 2));
+        var target = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+        var handlers = target != null ? target.GetComponents<IDragHandler>() : new IDragHandler[0];
+        if (handlers.Length == 0) { Console.WriteLine("nothing to drag named " + name); return; }
+        var delta = new Vector2(float.Parse(parts[parts.Length - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
+        var eventData = new PointerEventData(null) { position = (Vector2)Camera.main.WorldToScreenPoint(target.transform.position) + delta, delta = delta };
+        foreach (var handler in handlers)
+            handler.OnDrag(eventData);
     }
 
     static void Slide(string arg)

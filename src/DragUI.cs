@@ -1,6 +1,7 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
-public class DragUI : MonoBehaviour {
+public class DragUI : MonoBehaviour, IDragHandler {
 
     void Start () {
         // A position saved by SaveEyePosition wins over the scene's one.
@@ -8,6 +9,13 @@ public class DragUI : MonoBehaviour {
         {
             transform.position = new Vector3(PlayerPrefs.GetFloat(Key("x")), PlayerPrefs.GetFloat(Key("y")), PlayerPrefs.GetFloat(Key("z")));
         }
+    }
+
+    // The object follows the pointer in the main camera's view plane, keeping its distance.
+    public void OnDrag(PointerEventData eventData)
+    {
+        Vector3 screenPoint = Camera.main.WorldToScreenPoint(transform.position);
+        transform.position = Camera.main.ScreenToWorldPoint(screenPoint + (Vector3)eventData.delta);
     }
 
     public void SaveEyePosition()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -224,6 +225,32 @@ public class MuseumTests : EngineTest
 		Eased();
 		Click("goBack");
 		Assert.Equal("Menu", Scene());
+	}
+
+	[Fact]
+	public void C1_ADraggedEyeRigMovesInTheViewPlaneTheEyeFollowsAndGoBackSavesItsPlace()
+	{
+		Transform Rig() { Engine.LoadScene("ClassicSanic"); Engine.Step(); return GameObject.Find("EyeRiggingLeft_UI").transform; }
+		void Drag(Transform rig)
+		{
+			foreach (var handler in rig.GetComponents<IDragHandler>())
+				handler.OnDrag(new PointerEventData(null) { delta = new Vector2(100, 50) });
+			Engine.Step();
+		}
+		// 4 units in front of the camera, half the screen's 768 pixels span 4 * tan(30) units.
+		var step = new Vector3(100, 50, 0) * (4 * Mathf.Tan(30 * Mathf.Deg2Rad) / 384);
+		var rig = Rig();
+		var start = rig.position;
+		Drag(rig);
+		Assert.True(Vector3.Distance(start + step, rig.position) < 1e-4f);
+		var eye = GameObject.Find("Eye_L_JNT").transform;
+		Assert.Equal(1f, Vector3.Dot(eye.forward, (rig.GetChild(0).position - eye.position).normalized), 4);
+		Click("goBack");
+
+		rig = Rig();
+		Assert.True(Vector3.Distance(start + step, rig.position) < 1e-4f);
+		Drag(rig);
+		Assert.True(Vector3.Distance(start + step * 2, rig.position) < 1e-4f);
 	}
 
 	[Fact]

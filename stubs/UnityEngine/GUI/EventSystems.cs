@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems pieces the scripts use: EventTrigger with its entries, and the event data its callbacks take.
+// Stand-in for Unity's UnityEngine.EventSystems pieces the scripts use: EventTrigger with its entries, the drag handler, and the event data their callbacks take.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -22,6 +22,19 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        // The pointer's screen position and its move since the last event, in pixels.
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+    }
+
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
     }
 
     public class EventTrigger : MonoBehaviour

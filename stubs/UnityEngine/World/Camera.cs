@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera and GeometryUtility (camera settings as data and a real view-frustum test; nothing is drawn).
+// Stand-in for Unity's Camera and GeometryUtility (camera settings as data, a real perspective projection and view-frustum test; nothing is drawn).
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -21,6 +21,28 @@ namespace UnityEngine
                 }
                 return null;
             }
+        }
+
+        // Screen pixels from the bottom left; z is the distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector3 offset = position - t.position;
+            float z = Vector3.Dot(offset, t.forward);
+            float pixels = PixelsPerUnitAt(z);
+            return new Vector3(Screen.width * 0.5f + Vector3.Dot(offset, t.right) * pixels, Screen.height * 0.5f + Vector3.Dot(offset, t.up) * pixels, z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Transform t = transform;
+            float pixels = PixelsPerUnitAt(position.z);
+            return t.position + t.forward * position.z + t.right * ((position.x - Screen.width * 0.5f) / pixels) + t.up * ((position.y - Screen.height * 0.5f) / pixels);
+        }
+
+        float PixelsPerUnitAt(float distance)
+        {
+            return Screen.height * 0.5f / (distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad));
         }
     }
 
