@@ -1,5 +1,6 @@
 // The example host: loads a scene, runs frames, feeds input from standard input and prints what the screen shows.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -61,7 +62,7 @@ public static class Program
                 GUI.QueueTap(record.screenRect.center);
                 return true;
             }
-        var target = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => go.name == name && go.activeInHierarchy).Skip(skip).FirstOrDefault();
+        var target = Active(name).Skip(skip).FirstOrDefault();
         if (target == null) return false;
         var button = target.GetComponent<Button>();
         var toggle = target.GetComponent<Toggle>();
@@ -75,12 +76,18 @@ public static class Program
         return true;
     }
 
+    // The active objects of this name, in the order `screen` lists them.
+    static IEnumerable<GameObject> Active(string name)
+    {
+        return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(go => go.name == name && go.activeInHierarchy);
+    }
+
     // The event system's part of a drag: the pointer moves DX, DY pixels from the object's place on the screen.
     static void Drag(string arg)
     {
         var parts = arg.Split(' ');
         string name = string.Join(" ", parts.Take(parts.Length - 2));
-        var target = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+        var target = Active(name).FirstOrDefault();
         var handlers = target != null ? target.GetComponents<IDragHandler>() : new IDragHandler[0];
         if (handlers.Length == 0) { Console.WriteLine("nothing to drag named " + name); return; }
         var delta = new Vector2(float.Parse(parts[parts.Length - 2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], System.Globalization.CultureInfo.InvariantCulture));
