@@ -220,24 +220,24 @@ public class BuildingsController : MonoBehaviour
             if (mountainBuildingsCount <= 2) continue;
             mountainsSequence.Add(2);
             sequenceLenght++;
-            if (mountainBuildingsCount < 3) continue;
+            if (mountainBuildingsCount < 5) continue;
             tmp = UnityEngine.Random.Range(5, 15);
             for (int i = 0; i != (tmp%2 == 0 ? tmp : tmp + 1); i++)
             {
                 mountainsSequence.Add(i%2 == 0 && mountainBuildingsCount < 4 ? 3 : 4);
                 sequenceLenght++;
             }
-            if (mountainBuildingsCount < 5) continue;
+            if (mountainBuildingsCount < 6) continue;
             mountainsSequence.Add(5);
             sequenceLenght++;
-            if (mountainBuildingsCount < 6) continue;
+            if (mountainBuildingsCount < 8) continue;
             tmp = UnityEngine.Random.Range(5, 15);
             for (int i = 0; i != (tmp % 2 == 0 ? tmp : tmp + 1); i++)
             {
                 mountainsSequence.Add(i % 2 == 0 && mountainBuildingsCount < 7 ? 6 : 7);
                 sequenceLenght++;
             }
-            if (mountainBuildingsCount < 8) continue;
+            if (mountainBuildingsCount < 9) continue;
             mountainsSequence.Add(8);
             sequenceLenght++;
             tmp = UnityEngine.Random.Range(1, 5);

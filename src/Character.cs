@@ -190,10 +190,10 @@ public class Character : MonoBehaviour {
 			blinkingPhase++;
 			nextBlinkSwitchTime += blinkingPeriod;
 			CharacterRenderer.enabled = !CharacterRenderer.enabled;
-			// When the InnerHolder path exists, the Object22 part is flipped too, so it blinks
+			// When the ModelHolder path exists, the Object22 part is flipped too, so it blinks
 			// along with the main renderer as long as both started in the same state.
-			if( transform.Find ("InnerHolder") != null && transform.Find ("InnerHolder").Find ("dragon_characters_animation") != null && transform.Find ("InnerHolder").Find ("dragon_characters_animation").Find ("Object22") != null)
-			transform.Find ("InnerHolder").Find ("dragon_characters_animation").Find ("Object22").GetComponent <Renderer>().enabled =!transform.Find ("InnerHolder").Find ("dragon_characters_animation").Find ("Object22").GetComponent <Renderer>().enabled;
+			if( transform.Find ("ModelHolder") != null && transform.Find ("ModelHolder").Find ("dragon_characters_animation") != null && transform.Find ("ModelHolder").Find ("dragon_characters_animation").Find ("Object22") != null)
+			transform.Find ("ModelHolder").Find ("dragon_characters_animation").Find ("Object22").GetComponent <Renderer>().enabled =!transform.Find ("ModelHolder").Find ("dragon_characters_animation").Find ("Object22").GetComponent <Renderer>().enabled;
 
 		}			
 	}
@@ -229,7 +229,7 @@ public class Character : MonoBehaviour {
 		// the period.
 		if(!blinking){
 			blinking = true;
-			nextBlinkSwitchTime = Time.time + blinkingPeriod;
+			nextBlinkSwitchTime = Time.time + period;
 			blinkingPhase = 0;
 		}
 		blinkingPeriod = period;

@@ -26,7 +26,7 @@ public class Cycle : MonoBehaviour {
 
 
 	void Update () {
-		timer += Time.deltaTime * currSpeed % 6.28318548f;
+		timer = (timer + Time.deltaTime * currSpeed) % 6.28318548f;
 		// The amplitude currRange sets the swing: with 5 the height runs from 2 to 12.
 		transform.position = new Vector3 (transform.position.x,Mathf.Sin (timer) * currRange + 7f, transform.position.z );
 

@@ -4,7 +4,7 @@
  * accessories, pause, mute, drop rings, recolour the fog or change scene. currentModel and
  * currentAnimator are the shared state, and every switch rewrites both. checkDankMusic runs after
  * each accessory or model change, so the accessory track plays and the background track is muted
- * exactly while an accessory is shown. PlayerPrefs flags unlock the accessory buttons and hidden
+ * exactly while an accessory is shown, unless the music is muted. PlayerPrefs flags unlock the accessory buttons and hidden
  * characters.
  */
 using UnityEngine;
@@ -401,7 +401,9 @@ public class MuseumOfDerpManager : MonoBehaviour
     {
         // ObeyHat marks a model as having accessories, and when it is set, PixGlasses and
         // GangstaBling must be set too. For example, a hidden hat with glasses shown unmutes
-        // DankSource and mutes BGSource.
+        // DankSource and mutes BGSource. While the general mute is on, both stay muted.
+        if (generalMute)
+            return;
         if (SanicModel[currentModel].GetComponent<Character>().ObeyHat)
         {
             if (SanicModel[currentModel].GetComponent<Character>().ObeyHat.activeSelf ||

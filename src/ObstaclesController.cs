@@ -768,7 +768,7 @@ public class ObstaclesController : MonoBehaviour
 
 			//
 			
-			if (needToChange && alcoReq.Count > 0)
+			if (needToChange && !info.StripeSet && alcoReq.Count > 0)
 			{
 				if (Mathf.Abs(alcoReq[alcoReq.Count - 1].IndexNumber - (i + startAt)) == every)
 				{

@@ -370,6 +370,8 @@ public class PersonController : MonoBehaviour
         {
             hyperSpeed = false;
             ObstaclesController.HideCurrentObstacles();
+            followingCamera.transform.Find("SanicSpeed_Particles").gameObject.SetActive(false);
+            LeanTween.value(this.gameObject, this.followingCamera.fieldOfView, 80, 0.5f).setOnUpdate((float val) => { this.followingCamera.fieldOfView = val; });
         }
 
         if(!hyperSpeed)

@@ -157,7 +157,7 @@ public class ShuffleJointSize : MonoBehaviour {
         // the background eases toward the Inspector value.
         bgMat.color = Color.Lerp(bgMat.color, bgTargetColor, Time.deltaTime * speed);
         sonicMat.color = Color.Lerp(sonicMat.color, sonicTargetColor, Time.deltaTime * speed);
-        sonicBodyMat.color = Color.Lerp(sonicMat.color, sonicTargetColor, Time.deltaTime * speed);
+        sonicBodyMat.color = Color.Lerp(sonicBodyMat.color, sonicTargetColor, Time.deltaTime * speed);
 	}
 
     public void EmitRing()

@@ -26,7 +26,7 @@ public class StatsController : MonoBehaviour
 
   public bool IsGameUpgradedToProVersion { get; private set; }
   public static readonly int[] NumBottlesForAchievement = { 200, 300, 600, 900, 1200, 1500, 1800, 2100 };
-  public static readonly int[] NumScoreForAchievement = { 5000, 7000, 10000, 25000, 50000, 75000, 1000000, 10000000, 30000000 };
+  public static readonly int[] NumScoreForAchievement = { 5000, 7000, 100000, 250000, 500000, 750000, 1000000, 10000000, 30000000 };
 
   public void ReportPowerUpTaken(PowerUp.PowerUpType powerUpType)
   {

@@ -127,6 +127,12 @@ public class MuseumTests : EngineTest
 		Assert.True(Dank());
 		Click(button);
 		Assert.False(Dank());
+
+		// Muted, both stay quiet through accessory and model changes.
+		Click("muteMusicButton");
+		Click(button);
+		Click("Next");
+		Assert.True(Source("UIAudioSource").mute && Source("GangstaUIAudioSource").mute);
 	}
 
 	[Fact]

@@ -412,7 +412,7 @@ public class RunTests : EngineTest
 	[Theory]
 	[InlineData(199, 4900, 900, null, 0)]
 	[InlineData(200, 0, 0, "sanic.200rings", 1)]
-	[InlineData(0, 25000, 0, "sanic.run250000", 4)]
+	[InlineData(0, 10000, 0, "sanic.run7000", 2)]
 	[InlineData(0, 0, 1000, "sanic.1000meters", 1)]
 	public void AchievementsAreReachedAtTheirThresholdsAndRaiseTheMultiplier(int totalBottles, int score, int totalDistance, string achievement, int reached)
 	{
