@@ -4,8 +4,8 @@
  * accessories, pause, mute, drop rings, recolour the fog or change scene. currentModel and
  * currentAnimator are the shared state, and every switch rewrites both. checkDankMusic runs after
  * each accessory or model change, so the accessory track plays and the background track is muted
- * exactly while an accessory is shown, unless the music is muted. PlayerPrefs flags unlock the accessory buttons and hidden
- * characters.
+ * exactly while an accessory is shown, unless the music is muted. PlayerPrefs flags unlock the
+ * accessory buttons and hidden characters.
  */
 using UnityEngine;
 using UnityEngine.UI;
