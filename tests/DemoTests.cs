@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// T1-T3: each demo scene as built, run from its start; N1: the name generator.
+// Each demo scene as built, run from its start; then the name generator.
 public class DemoTests : EngineTest
 {
 	static Transform Find(string name) { return GameObject.Find(name).transform; }
@@ -140,7 +140,7 @@ public class DemoTests : EngineTest
 	}
 
 	[Fact]
-	public void N1NamesArePrefixesFirstNameSuffixesAndATitlePhrase()
+	public void NamesArePrefixesFirstNameSuffixesAndATitlePhrase()
 	{
 		const string type = "(Hedgehog|Hedgie|HedgeGirl)", title = "(Cyborg|King|Princess|Vocaloid|Immortal|Rebel|Supreme)";
 		try

@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// M1-M8: the Menu scene as built, driven like the example (IMGUI taps by caption, uGUI clicks by name).
+// The Menu scene as built, driven like the example (IMGUI taps by caption, uGUI clicks by name).
 public class MenuTests : EngineTest
 {
 	void Load(params (string key, int value)[] prefs)
@@ -26,7 +26,7 @@ public class MenuTests : EngineTest
 	[InlineData("Options", "Options")]
 	[InlineData("Stats", "Stats")]
 	[InlineData("Upgrades/SWAG", "Upgrades/SWAG")]
-	public void M1_EachMainMenuButtonShowsItsMenuAndBackReturns(string button, string title)
+	public void EachMainMenuButtonShowsItsMenuAndBackReturns(string button, string title)
 	{
 		Load();
 		Tap(button);
@@ -39,7 +39,7 @@ public class MenuTests : EngineTest
 	[Theory]
 	[InlineData(0, 0, -1)]
 	[InlineData(1, 1, 1)]
-	public void M2_TheSecondLocationAfterASwipeRunsOnlyWhenBought(int bought, int level, int gameMode)
+	public void TheSecondLocationAfterASwipeRunsOnlyWhenBought(int bought, int level, int gameMode)
 	{
 		Load(("SurvivalModeIsBought", bought));
 		Tap("Play");
@@ -52,7 +52,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void M3_OptionsAreSavedOnBackAndShownNextTime()
+	public void OptionsAreSavedOnBackAndShownNextTime()
 	{
 		Load();
 		Tap("Options");
@@ -71,7 +71,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void M4_StatsTextShowsTheSavedStats()
+	public void StatsTextShowsTheSavedStats()
 	{
 		Load(("HighestScore", 4321), ("TotalGames", 7), ("TotalBottles", 12345));
 		Tap("Stats");
@@ -82,7 +82,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void M5_TooFewRingsShowTheGetRingsDialogAndOkClosesIt()
+	public void TooFewRingsShowTheGetRingsDialogAndOkClosesIt()
 	{
 		Load(("TotalBottles", 999));
 		Tap("Upgrades/SWAG");
@@ -96,7 +96,7 @@ public class MenuTests : EngineTest
 
 	// Each upgrade takes the price, raises the level, sets the next price and the longer duration; the last one marks it bought and reports the achievement.
 	[Fact]
-	public void M5_UpgradesFollowThePriceAndDurationTables()
+	public void UpgradesFollowThePriceAndDurationTables()
 	{
 		Load(("TotalBottles", 40000));
 		Tap("Upgrades/SWAG");
@@ -118,7 +118,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void M6_GetRingsOpensTheRingsMenuWhosePaidPacksOnlyLogAndBackReturnsToTheStore()
+	public void GetRingsOpensTheRingsMenuWhosePaidPacksOnlyLogAndBackReturnsToTheStore()
 	{
 		Load(("TotalBottles", 100));
 		Tap("Upgrades/SWAG");
@@ -132,7 +132,7 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void M6_APromotionGivesItsRingsOnceAndStaysMarkedBought()
+	public void APromotionGivesItsRingsOnceAndStaysMarkedBought()
 	{
 		Load(("TotalBottles", 100));
 		Tap("Upgrades/SWAG");
@@ -158,7 +158,7 @@ public class MenuTests : EngineTest
 	static string Panel { get { var info = GameObject.Find("InfoText"); return info ? info.GetComponent<Text>().text : null; } }
 
 	[Fact]
-	public void M7_ConfirmingAnItemBuysItWithRingsAndOnlyItsConfirmButtonShows()
+	public void ConfirmingAnItemBuysItWithRingsAndOnlyItsConfirmButtonShows()
 	{
 		Load(("TotalBottles", 4000));
 		var items = FillStore();
@@ -188,7 +188,7 @@ public class MenuTests : EngineTest
 	[Theory]
 	[InlineData("Buy7500Rings")]
 	[InlineData("RemoveAds")]
-	public void M7_RingPacksAndRemoveAdsAnswerPurchaseFailed(string button)
+	public void RingPacksAndRemoveAdsAnswerPurchaseFailed(string button)
 	{
 		Load(("TotalBottles", 50));
 		FillStore();
@@ -221,7 +221,7 @@ public class MenuTests : EngineTest
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
-	public void M8_MenuMusicAndAdsUnlessRemovedFontsAndOtherGames(int removed)
+	public void MenuMusicAndAdsUnlessRemovedFontsAndOtherGames(int removed)
 	{
 		Load(("removead", removed), ("rev", removed));
 		Engine.Run(0.1f);

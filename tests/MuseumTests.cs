@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Scenes 2-4: the museum (D1-D4), the customizer (C1) and Knackles (K1), through the scenes as built.
+// Scenes 2-4: the museum, the customizer and Knackles, through the scenes as built.
 public class MuseumTests : EngineTest
 {
 	static MuseumOfDerpManager Museum()
@@ -23,7 +23,7 @@ public class MuseumTests : EngineTest
 	[Theory]
 	[InlineData("RetardedFriends", true, "SanicClassicRunner FutureSanic Sanichu Sanichu_G Sanichu_Sphere SanicRunner")]
 	[InlineData("TailsDollActive DankeyKang", false, "DankeyKang TailsDollsPrefab FutureSanic SanicClassicRunner SanicRunner")]
-	public void D1_BrowsingSkipsLockedModelsBothWaysAndSavesTheChoice(string unlocked, bool next, string expected)
+	public void BrowsingSkipsLockedModelsBothWaysAndSavesTheChoice(string unlocked, bool next, string expected)
 	{
 		foreach (string key in unlocked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
 			PlayerPrefs.SetInt(key, 1);
@@ -39,7 +39,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void D2_MovesPlayWithSoundsAndTheControlsSetSpeedPauseAndMute()
+	public void MovesPlayWithSoundsAndTheControlsSetSpeedPauseAndMute()
 	{
 		PlayerPrefs.SetInt("TailsDollActive", 1);
 		var manager = Museum();
@@ -71,7 +71,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void D3_SwagRingsFogAndBackSavesTheAccessoriesForTheNextVisit()
+	public void SwagRingsFogAndBackSavesTheAccessoriesForTheNextVisit()
 	{
 		PlayerPrefs.SetInt("MakeMySwag", 1);
 		var manager = Museum();
@@ -102,7 +102,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void D3_AccessoryButtonsStayLockedWithoutMakeMySwag()
+	public void AccessoryButtonsStayLockedWithoutMakeMySwag()
 	{
 		var manager = Museum();
 		Assert.False(manager.ObeyHat.interactable || manager.PixelGlasses.interactable || manager.gangsta.interactable);
@@ -113,7 +113,7 @@ public class MuseumTests : EngineTest
 	[InlineData("ObeyHat")]
 	[InlineData("PixelGlasses")]
 	[InlineData("gangsta")]
-	public void D3_DankMusicPlaysWhileTheShownModelWearsAnAccessory(string button)
+	public void DankMusicPlaysWhileTheShownModelWearsAnAccessory(string button)
 	{
 		PlayerPrefs.SetInt("MakeMySwag", 1);
 		Museum();
@@ -136,7 +136,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void D4_MorphsScaleTheJointsOverTimeRestoreAndLoadBringThemBack()
+	public void MorphsScaleTheJointsOverTimeRestoreAndLoadBringThemBack()
 	{
 		var manager = Museum();
 		var runner = GameObject.Find("SanicRunner").GetComponent<Character>();
@@ -163,7 +163,7 @@ public class MuseumTests : EngineTest
 	[InlineData(0, "SanicRunner")]
 	[InlineData(1, "SanicClassicRunner")]
 	[InlineData(2, "FutureSanic")]
-	public void D4_SavedJointsAndAccessoriesLoadOnTheRunnerInMainScene(int nexts, string model)
+	public void SavedJointsAndAccessoriesLoadOnTheRunnerInMainScene(int nexts, string model)
 	{
 		PlayerPrefs.SetInt("MakeMySwag", 1);
 		Museum();
@@ -188,7 +188,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void C1_ShufflesEaseTheFigureResetEasesBackAndBothAreSaved()
+	public void ShufflesEaseTheFigureResetEasesBackAndBothAreSaved()
 	{
 		Engine.LoadScene("ClassicSanic");
 		Engine.Step();
@@ -234,7 +234,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void C1_ADraggedEyeRigMovesInTheViewPlaneTheEyeFollowsAndGoBackSavesItsPlace()
+	public void ADraggedEyeRigMovesInTheViewPlaneTheEyeFollowsAndGoBackSavesItsPlace()
 	{
 		Transform Rig() { Engine.LoadScene("ClassicSanic"); Engine.Step(); return GameObject.Find("EyeRiggingLeft_UI").transform; }
 		void Drag(Transform rig)
@@ -260,7 +260,7 @@ public class MuseumTests : EngineTest
 	}
 
 	[Fact]
-	public void K1_MouseAndStateChangesPickMovesAndIdleSoundsPlay()
+	public void MouseAndStateChangesPickMovesAndIdleSoundsPlay()
 	{
 		Engine.LoadScene("Knackles");
 		Engine.Step();

@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using Type = Obstacle.ObstacleType;
 
-// The run in MainScene as built (jobs G1-G14), then the rules it rests on.
+// The run in MainScene as built, then the rules it rests on.
 public class RunTests : EngineTest
 {
 	static PersonController Person { get { return PersonController.Instance; } }
@@ -56,7 +56,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G1_StartingARunPlacesTheChosenCharacterAndStartsEverything()
+	public void StartingARunPlacesTheChosenCharacterAndStartsEverything()
 	{
 		StartRun();
 		var music = Person.followingCamera.GetComponent<AudioSource>();
@@ -72,7 +72,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G2_RunningForwardScoresEachPartAndRecyclesTheRoadBehind()
+	public void RunningForwardScoresEachPartAndRecyclesTheRoadBehind()
 	{
 		StartRun(5);
 		Assert.InRange(Stats.Distance, 22, 30);
@@ -87,7 +87,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G3_BuildingsLineTheRoadAndEachEnvironmentSwitchPopsATweet()
+	public void BuildingsLineTheRoadAndEachEnvironmentSwitchPopsATweet()
 	{
 		StartRun();
 		var placed = Object.FindObjectsOfType<Building>().Where(b => b.transform.parent.GetComponent<TerrainPart>() != null).ToList();
@@ -104,7 +104,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G4_TheTutorialComesFirstThenPlannedObstaclesDragonsAndFire()
+	public void TheTutorialComesFirstThenPlannedObstaclesDragonsAndFire()
 	{
 		StartRun();
 		var tutorial = new[] { Type.ArcLeft, Type.ArcMiddle, Type.ArcRight, Type.ArcMiddle, Type.Bridge, Type.Bridge, Type.Bridge, Type.ArcLanterns, Type.DragonsFire, Type.DragonsFire };
@@ -123,7 +123,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G5_SwipesChangeStripeJumpAndSlide()
+	public void SwipesChangeStripeJumpAndSlide()
 	{
 		StartRun();
 		Swipe(Vector2.left);
@@ -146,7 +146,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G6_RingsCountScoreAndDoubleUnderTheWineBooster()
+	public void RingsCountScoreAndDoubleUnderTheWineBooster()
 	{
 		StartRun();
 		Person.GodMode = true;
@@ -167,7 +167,7 @@ public class RunTests : EngineTest
 	[InlineData(Type.Claw, PowerUp.PowerUpType.TigerClaw, "tigerClawIcon", 5)]
 	[InlineData(Type.WineBooster, PowerUp.PowerUpType.WineBooster, "wineBoosterIcon", 10)]
 	[InlineData(Type.Portal, PowerUp.PowerUpType.WormHole, "wormholeIcon", 7)]
-	public void G7_APowerUpShowsItsIconForItsDuration(Type item, PowerUp.PowerUpType type, string icon, float duration)
+	public void APowerUpShowsItsIconForItsDuration(Type item, PowerUp.PowerUpType type, string icon, float duration)
 	{
 		PowerUp.SetPowerUpDurationTimeForPowerUpType(PowerUp.PowerUpType.WineBooster, 1);
 		StartRun();
@@ -193,7 +193,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G8_ACrashEndsTheRunWithTheDeathScreenThenPlayAgainOrMenu()
+	public void ACrashEndsTheRunWithTheDeathScreenThenPlayAgainOrMenu()
 	{
 		StartRun(10);
 		Assert.True(PersonController.stopped);
@@ -217,7 +217,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G8_BoughtVehiclesGiveLivesAndTheRunnerIsRebornBlinking()
+	public void BoughtVehiclesGiveLivesAndTheRunnerIsRebornBlinking()
 	{
 		PlayerPrefs.SetInt(StoreMenuController.UFOFromPlutoButtonId + StoreMenuController.IsBoughtPlayerPrefsPostfix, 1);
 		StartRun(10);
@@ -236,7 +236,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G9_PauseShowsTheNumbersResumeCountsDownAndNewGameAsks()
+	public void PauseShowsTheNumbersResumeCountsDownAndNewGameAsks()
 	{
 		StartRun(3);
 		Tap("pauseButton");
@@ -264,7 +264,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G10_CameraAndNextSongButtonsAndTheNextSongAfterOneEnds()
+	public void CameraAndNextSongButtonsAndTheNextSongAfterOneEnds()
 	{
 		StartRun();
 		Tap("cameraButton");
@@ -282,7 +282,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G11_SpinDashFillsTheManaBarAndHyperspeedRunsTripleUntilItIsEmpty()
+	public void SpinDashFillsTheManaBarAndHyperspeedRunsTripleUntilItIsEmpty()
 	{
 		StartRun();
 		var body = Place(Type.Enemie).transform;
@@ -311,7 +311,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G12_SurvivalDrainsTheEnergyRingsRefillItAndEmptyEndsTheRun()
+	public void SurvivalDrainsTheEnergyRingsRefillItAndEmptyEndsTheRun()
 	{
 		PlayerPrefs.SetInt("GameMode", 1);
 		Engine.LoadScene("MainScene");
@@ -338,7 +338,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G13_StatsAreSavedAchievementsReportedAndTheMultiplierGrows()
+	public void StatsAreSavedAchievementsReportedAndTheMultiplierGrows()
 	{
 		PlayerPrefs.SetInt("TotalDistance", 990);
 		PlayerPrefs.SetInt(AchievementsController.IsAchievedPrefix + AchievementsController.Collect300Rings, 1);
@@ -359,7 +359,7 @@ public class RunTests : EngineTest
 	}
 
 	[Fact]
-	public void G14_TheCharacterLooksAsSavedAndTheSceneHelpersDoTheirPart()
+	public void TheCharacterLooksAsSavedAndTheSceneHelpersDoTheirPart()
 	{
 		PlayerPrefs.SetFloat("Head_JNT_Modern", 1.5f);
 		PlayerPrefs.SetInt("ObeyHat_Modern", 1);
