@@ -64,9 +64,7 @@ public class HeadLookAt : MonoBehaviour
 
 	public void Reset()
 	{
-		Quaternion originalRotation = origHeadRot;
-
-		headJoint.localRotation = originalRotation;
+		headJoint.localRotation = origHeadRot;
 		PickRandomLookPoint();
 	}
 
