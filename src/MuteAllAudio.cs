@@ -5,13 +5,13 @@ using UnityEngine;
 
 public class MuteAllAudio : MonoBehaviour
 {
-    AudioListener[] sources;
+    AudioListener[] listeners;
     // Start is called before the first frame update
     void Start()
     {
-        sources = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
+        listeners = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
 
-        foreach (AudioListener id in sources)
+        foreach (AudioListener listener in listeners)
         {
         }
     }
