@@ -130,8 +130,7 @@ public class PersonController : MonoBehaviour
             {
                 return true;
             }
-            var part = lastTerrainPart;
-            if (currTerrainPart != part)
+            if (currTerrainPart != lastTerrainPart)
             {
                 return true;
             }
@@ -1124,7 +1123,7 @@ public class PersonController : MonoBehaviour
     {
         var pos = Character.Find("SpecialEffects").localPosition;
         var terrainPartY = transform.InverseTransformPoint(TerrainController.Instance.transform.position).y;
-        var rebirthEffect = (Transform)Instantiate(specialEffects.RebirthEffect);
+        var rebirthEffect = Instantiate(specialEffects.RebirthEffect);
         rebirthEffect.parent = Character;
         rebirthEffect.rotation = Quaternion.identity;
         rebirthEffect.localPosition = new Vector3(pos.x, terrainPartY, pos.z);
