@@ -120,7 +120,7 @@ public class PersonController : MonoBehaviour
         }
     }
 
-    public float CurrentTerrainPartPercent { get { return transform.localPosition.z / 4f; } }
+    public float CurrentTerrainPartPercent { get { return transform.localPosition.z / TerrainController.RoadPartHalfLenght; } }
 
     private bool IsCurrentTerrainPartChanged
     {
