@@ -600,9 +600,9 @@ public class ObstaclesController : MonoBehaviour
 
 	private int GetNextAlcoholSurvivalIndex(int currentIndex)
 	{
-		float speed = PersonController.Instance.SpeedAtTime(PersonController.Instance.TimeAtZ(currentIndex * 4f * 2));
+		float speed = PersonController.Instance.SpeedAtTime(PersonController.Instance.TimeAtZ(currentIndex * TerrainController.RoadPartHalfLenght * 2));
 
-		float mediumBecauseOfAExtraCause = speed * 20f / PersonController.Instance.alcoholDecSpeed / 8f;
+		float mediumBecauseOfAExtraCause = speed * PersonController.BottleAlcohol / PersonController.Instance.alcoholDecSpeed / 8f;
 
 		float avgPeriod = currentIndex > AlcoholSurvivalDecreacingLenght ? mediumBecauseOfAExtraCause : mediumBecauseOfAExtraCause * (currentIndex / (float) AlcoholSurvivalDecreacingLenght);
 		
