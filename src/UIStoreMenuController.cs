@@ -169,7 +169,7 @@ public class UIStoreMenuController : MonoBehaviour
 
             // display level icons
             if (Level > -1){
-                for (var i = 0; i != 5; i++){
+                for (var i = 0; i != MaxPowerUpLevel; i++){
                     buttonStyle = new GUIStyle {normal = {background = i <= Level - 1 ? LevelIconOn : LevelIconOff}};
 
                     AudioController.ButtonSound(
