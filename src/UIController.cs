@@ -174,11 +174,11 @@ public class UIController : MonoBehaviour
         }
         return null;
     }
-    private void SetMenuVisibility(UIType type, bool v)
+    private void SetMenuVisibility(UIType type, bool visible)
     {
         var gObj = GetMenu(type).gameObject;
         if (gObj != null)
-            gObj.SetActiveRecursively(v);
+            gObj.SetActiveRecursively(visible);
     }
     private void HideMenu(UIType type)
     {
