@@ -128,25 +128,25 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
         Buttons = new List<UIStoreItem>();
 
-        UIStoreItem TinyKnuckles;
+        UIStoreItem vehicleItem;
 
         if (PlayerPrefs.GetInt("TinyKnuckles") == 0)
         {
-            TinyKnuckles = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
-            TinyKnuckles.Id = TinyKnucklesButtonID;
-            TinyKnuckles.nameOfItem.text = "Tiny Knuckles";
-            TinyKnuckles.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
-            TinyKnuckles.PowerUpType = PowerUp.PowerUpType.None;
-            TinyKnuckles.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
-            TinyKnuckles.PriceCount = 3000;
-            TinyKnuckles.UIpriceOfItem.text = TinyKnuckles.PriceCount.ToString();
-            TinyKnuckles.IsBought = false;
-            TinyKnuckles.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
-            TinyKnuckles.descriptionOfItem.text = "DO U KNO DA WEI?";
-            TinyKnuckles.Level = -1;
-            TinyKnuckles.AchievementId = null;
-            TinyKnuckles.thumbnailOfItem.sprite = KnacklesTinySprite;
-            Buttons.Add(TinyKnuckles);
+            vehicleItem = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
+            vehicleItem.Id = TinyKnucklesButtonID;
+            vehicleItem.nameOfItem.text = "Tiny Knuckles";
+            vehicleItem.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
+            vehicleItem.PowerUpType = PowerUp.PowerUpType.None;
+            vehicleItem.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
+            vehicleItem.PriceCount = 3000;
+            vehicleItem.UIpriceOfItem.text = vehicleItem.PriceCount.ToString();
+            vehicleItem.IsBought = false;
+            vehicleItem.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
+            vehicleItem.descriptionOfItem.text = "DO U KNO DA WEI?";
+            vehicleItem.Level = -1;
+            vehicleItem.AchievementId = null;
+            vehicleItem.thumbnailOfItem.sprite = KnacklesTinySprite;
+            Buttons.Add(vehicleItem);
         }
 
 
@@ -156,21 +156,21 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
         if (PlayerPrefs.GetInt("DankeyKang") == 0)
         {
-            TinyKnuckles = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
-            TinyKnuckles.Id = DankeyKangButtonID;
-            TinyKnuckles.nameOfItem.text = "Dankey Kang";
-            TinyKnuckles.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
-            TinyKnuckles.PowerUpType = PowerUp.PowerUpType.None;
-            TinyKnuckles.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
-            TinyKnuckles.PriceCount = 2500;
-            TinyKnuckles.UIpriceOfItem.text = TinyKnuckles.PriceCount.ToString();
-            TinyKnuckles.IsBought = false;
-            TinyKnuckles.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
-            TinyKnuckles.descriptionOfItem.text = "IS BLUE, COLLECT RINGS AND GOES FAST/COMING SOON";
-            TinyKnuckles.Level = -1;
-            TinyKnuckles.AchievementId = null;
-            TinyKnuckles.thumbnailOfItem.sprite = DankeyKangSprite;
-            Buttons.Add(TinyKnuckles);
+            vehicleItem = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
+            vehicleItem.Id = DankeyKangButtonID;
+            vehicleItem.nameOfItem.text = "Dankey Kang";
+            vehicleItem.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
+            vehicleItem.PowerUpType = PowerUp.PowerUpType.None;
+            vehicleItem.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
+            vehicleItem.PriceCount = 2500;
+            vehicleItem.UIpriceOfItem.text = vehicleItem.PriceCount.ToString();
+            vehicleItem.IsBought = false;
+            vehicleItem.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
+            vehicleItem.descriptionOfItem.text = "IS BLUE, COLLECT RINGS AND GOES FAST/COMING SOON";
+            vehicleItem.Level = -1;
+            vehicleItem.AchievementId = null;
+            vehicleItem.thumbnailOfItem.sprite = DankeyKangSprite;
+            Buttons.Add(vehicleItem);
         }
 
 
@@ -179,42 +179,42 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
         if (PlayerPrefs.GetInt("MakeMySwag") == 0)
         {
-            TinyKnuckles = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
-            TinyKnuckles.Id = MySwagButtonID;
-            TinyKnuckles.nameOfItem.text = "Make My SWAG";
-            TinyKnuckles.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
-            TinyKnuckles.PowerUpType = PowerUp.PowerUpType.None;
-            TinyKnuckles.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
-            TinyKnuckles.PriceCount = 2500;
-            TinyKnuckles.UIpriceOfItem.text = TinyKnuckles.PriceCount.ToString();
-            TinyKnuckles.IsBought = false;
-            TinyKnuckles.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
-            TinyKnuckles.descriptionOfItem.text = "Add Dank SWAG to Classic, Modern and Future Sanic";
-            TinyKnuckles.Level = -1;
-            TinyKnuckles.AchievementId = null;
-            TinyKnuckles.thumbnailOfItem.sprite = MakeMySWAGSprite;
-            Buttons.Add(TinyKnuckles);
+            vehicleItem = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
+            vehicleItem.Id = MySwagButtonID;
+            vehicleItem.nameOfItem.text = "Make My SWAG";
+            vehicleItem.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
+            vehicleItem.PowerUpType = PowerUp.PowerUpType.None;
+            vehicleItem.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
+            vehicleItem.PriceCount = 2500;
+            vehicleItem.UIpriceOfItem.text = vehicleItem.PriceCount.ToString();
+            vehicleItem.IsBought = false;
+            vehicleItem.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
+            vehicleItem.descriptionOfItem.text = "Add Dank SWAG to Classic, Modern and Future Sanic";
+            vehicleItem.Level = -1;
+            vehicleItem.AchievementId = null;
+            vehicleItem.thumbnailOfItem.sprite = MakeMySWAGSprite;
+            Buttons.Add(vehicleItem);
         }
 
 
 
         if (PlayerPrefs.GetInt("RetardedFriends") == 0)
         {
-            TinyKnuckles = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
-            TinyKnuckles.Id = FriendsButtonId;
-            TinyKnuckles.nameOfItem.text = "Crappy Character Pack";
-            TinyKnuckles.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
-            TinyKnuckles.PowerUpType = PowerUp.PowerUpType.None;
-            TinyKnuckles.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
-            TinyKnuckles.PriceCount = 3000;
-            TinyKnuckles.UIpriceOfItem.text = TinyKnuckles.PriceCount.ToString();
-            TinyKnuckles.IsBought = false;
-            TinyKnuckles.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
-            TinyKnuckles.descriptionOfItem.text = "3 Extra Characters\n Oh god, why?";
-            TinyKnuckles.Level = -1;
-            TinyKnuckles.AchievementId = null;
-            TinyKnuckles.thumbnailOfItem.sprite = crappyCharsSprite;
-            Buttons.Add(TinyKnuckles);
+            vehicleItem = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
+            vehicleItem.Id = FriendsButtonId;
+            vehicleItem.nameOfItem.text = "Crappy Character Pack";
+            vehicleItem.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
+            vehicleItem.PowerUpType = PowerUp.PowerUpType.None;
+            vehicleItem.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
+            vehicleItem.PriceCount = 3000;
+            vehicleItem.UIpriceOfItem.text = vehicleItem.PriceCount.ToString();
+            vehicleItem.IsBought = false;
+            vehicleItem.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
+            vehicleItem.descriptionOfItem.text = "3 Extra Characters\n Oh god, why?";
+            vehicleItem.Level = -1;
+            vehicleItem.AchievementId = null;
+            vehicleItem.thumbnailOfItem.sprite = crappyCharsSprite;
+            Buttons.Add(vehicleItem);
         }
 
 
@@ -275,21 +275,21 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
         if (PlayerPrefs.GetInt("TailsDollActive") == 0)
         {
-            TinyKnuckles = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
-            TinyKnuckles.Id = TaildDollButtonId;
-            TinyKnuckles.nameOfItem.text = "TailsDoll";
-            TinyKnuckles.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
-            TinyKnuckles.PowerUpType = PowerUp.PowerUpType.None;
-            TinyKnuckles.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
-            TinyKnuckles.PriceCount = 3500;
-            TinyKnuckles.UIpriceOfItem.text = TinyKnuckles.PriceCount.ToString();
-            TinyKnuckles.IsBought = false;
-            TinyKnuckles.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
-            TinyKnuckles.descriptionOfItem.text = "Play with TailsDoll\n Can You feel the sunshine?";
-            TinyKnuckles.Level = -1;
-            TinyKnuckles.AchievementId = null;
-            TinyKnuckles.thumbnailOfItem.sprite = TailsDollSprite;
-            Buttons.Add(TinyKnuckles);
+            vehicleItem = Instantiate(itemStorePrefab, itemContainer.transform, false); ;
+            vehicleItem.Id = TaildDollButtonId;
+            vehicleItem.nameOfItem.text = "TailsDoll";
+            vehicleItem.ButtonType = UIStoreItem.StoreMenuButtonType.Vehicle;
+            vehicleItem.PowerUpType = PowerUp.PowerUpType.None;
+            vehicleItem.PlayerVehicle = PersonController.PlayerVehicle.TheFatDragon;
+            vehicleItem.PriceCount = 3500;
+            vehicleItem.UIpriceOfItem.text = vehicleItem.PriceCount.ToString();
+            vehicleItem.IsBought = false;
+            vehicleItem.IsSelected = PlayerPrefs.GetInt(PlayerVehicleKey, 0) == 0;
+            vehicleItem.descriptionOfItem.text = "Play with TailsDoll\n Can You feel the sunshine?";
+            vehicleItem.Level = -1;
+            vehicleItem.AchievementId = null;
+            vehicleItem.thumbnailOfItem.sprite = TailsDollSprite;
+            Buttons.Add(vehicleItem);
         }
 
 
