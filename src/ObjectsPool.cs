@@ -98,7 +98,7 @@ public class ObjectsPool : MonoBehaviour
 
 	private Transform Create(Transform prefab)
 	{
-		Transform copy = (Transform)Instantiate(prefab);
+		Transform copy = Instantiate(prefab);
 		prefabs[copy] = prefab;
 		return copy;
 	}
