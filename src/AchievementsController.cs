@@ -95,15 +95,15 @@ public class AchievementsController : MonoBehaviour
 
     public static void ReportAchievement(string achievementId)
     {
-        bool gemsAchievementAlready = System.Convert.ToBoolean(PlayerPrefs.GetInt(IsAchievedPrefix + achievementId, 0));
-        bool gemsAchievementReported = System.Convert.ToBoolean(PlayerPrefs.GetInt(IsReportedPrefix + achievementId, 0));
+        bool achievementReached = System.Convert.ToBoolean(PlayerPrefs.GetInt(IsAchievedPrefix + achievementId, 0));
+        bool achievementReported = System.Convert.ToBoolean(PlayerPrefs.GetInt(IsReportedPrefix + achievementId, 0));
 
-        if (gemsAchievementAlready && gemsAchievementReported)
+        if (achievementReached && achievementReported)
         {
             return;
         }
 
-        if (!gemsAchievementAlready)
+        if (!achievementReached)
         {
             numAchievementsInGame++;
         }
