@@ -134,7 +134,7 @@ public static class MainScenePrefabs
 		motion.position = new Vector3(0, 0, -10);
 		motion.enabled = false;
 		var body = Holder(dragon, "DragonBody");
-		for (int i = 0; i != 4; i++)
+		for (int i = 0; i != controller.bonesCount; i++)
 			Box(string.Format("Bone{0:00}", i + 1), body, 0, 8, Vector3.one).transform.localPosition = new Vector3(0, 8, 2.5f * i);
 		foreach (var name in new[] { "RocaObstaculo", "RocaObstaculo2", "RocaObstaculo3", "RocaObstaculo4" })
 			Box(name, Holder(dragon), 0, 9, Vector3.one * 0.5f);
