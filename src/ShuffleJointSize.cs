@@ -249,25 +249,25 @@ public class ShuffleJointSize : MonoBehaviour {
 
     public void ShuffleEyes()
     {
-        float val = 0f;
-        float val2 = 0f;
+        float leftEyeTurn = 0f;
+        float rightEyeTurn = 0f;
         // The x component of the local rotation quaternion picks the yaw range. Below 0.4 the turn
         // is 0 to -4, at 0.5 or above it is 0 to 2, and in between it is -4 to 1.
         if (eyeJoints[0].transform.localRotation.x < 0.4f)
         {
-             val = Random.Range(0f, -4f);
+             leftEyeTurn = Random.Range(0f, -4f);
         }
         else if (eyeJoints[0].transform.localRotation.x >= 0.5f)
         {
-             val = Random.Range(0f, 2f);
+             leftEyeTurn = Random.Range(0f, 2f);
         }
         else {
-             val = Random.Range(-4f, 1f);
+             leftEyeTurn = Random.Range(-4f, 1f);
         }
-        // LeanTween feeds values rising from 0 to val over 1 second, and every update rotates by
-        // the current value again. The total turn is therefore the sum of all per-frame values
-        // rather than val itself, and it depends on the frame rate.
-        LeanTween.value(gameObject, 0f, val, 1f).setOnUpdate((float angle) =>
+        // LeanTween feeds values rising from 0 to leftEyeTurn over 1 second, and every update
+        // rotates by the current value again. The total turn is therefore the sum of all per-frame
+        // values rather than leftEyeTurn itself, and it depends on the frame rate.
+        LeanTween.value(gameObject, 0f, leftEyeTurn, 1f).setOnUpdate((float angle) =>
         {
             eyeJoints[0].transform.Rotate(Vector3.up, angle, Space.Self);
         });
@@ -276,16 +276,16 @@ public class ShuffleJointSize : MonoBehaviour {
         // The right eye uses its own ranges, with the upper case starting strictly above 0.5.
         if (eyeJoints[1].transform.localRotation.x < 0.4f)
         {
-             val2 = Random.Range(0f, -2f);
+             rightEyeTurn = Random.Range(0f, -2f);
         }
         else if (eyeJoints[1].transform.localRotation.x > 0.5f)
         {
-             val2 = Random.Range(0f, 4f);
+             rightEyeTurn = Random.Range(0f, 4f);
         }
         else {
-             val2 = Random.Range(4f, -2f);
+             rightEyeTurn = Random.Range(4f, -2f);
         }
-        LeanTween.value(gameObject, 0f, val2, 1f).setOnUpdate((float angle) =>
+        LeanTween.value(gameObject, 0f, rightEyeTurn, 1f).setOnUpdate((float angle) =>
         {
             eyeJoints[1].transform.Rotate(Vector3.up, angle, Space.Self);
         });
