@@ -205,8 +205,7 @@ public class ShuffleJointSize : MonoBehaviour {
         sound.PlayCreak();
         // One factor is drawn for the whole head, while each foot and body joint gets its own
         // independent factor.
-        float val = Random.Range(minScale, maxScale);
-        headJointTargetScale = val;
+        headJointTargetScale = Random.Range(minScale, maxScale);
         
         sound.RandomlyEffectMusic();
 
@@ -219,8 +218,7 @@ public class ShuffleJointSize : MonoBehaviour {
         sound.PlayCreak();
         for (int i = 0; i < feetJoints.Length; i++)
         {
-            float val = Random.Range(minScale, maxScale);
-            feetJointsTargetScale[i] = val;
+            feetJointsTargetScale[i] = Random.Range(minScale, maxScale);
         }
         sound.RandomlyEffectMusic();
         SaveSonic();
@@ -237,8 +235,7 @@ public class ShuffleJointSize : MonoBehaviour {
         sound.PlayCreak();
         for (int i = 0; i < joints.Length; i ++)
         {
-            float val = Random.Range(minScale, maxScale);
-            jointTargetScale[i] = val;
+            jointTargetScale[i] = Random.Range(minScale, maxScale);
         }
 
 
