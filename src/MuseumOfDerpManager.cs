@@ -350,10 +350,10 @@ public class MuseumOfDerpManager : MonoBehaviour
 
         // Spawns a ring at a random point on a radius-5 sphere around ringInstancer, with a random
         // rotation. The prefab needs a Rigidbody for the push.
-        GameObject tmp = Instantiate(ringObject, Random.onUnitSphere * 5 + ringInstancer.transform.position, Random.rotation);
+        GameObject ring = Instantiate(ringObject, Random.onUnitSphere * 5 + ringInstancer.transform.position, Random.rotation);
         // AddForce in the default Force mode applies 800 along ringInstancer's forward for one
         // physics step.
-        tmp.GetComponent<Rigidbody>().AddForce((ringInstancer.transform.forward) * 800.0f);
+        ring.GetComponent<Rigidbody>().AddForce((ringInstancer.transform.forward) * 800.0f);
         soundsSource.PlayOneShot(ringSound);
     }
 
