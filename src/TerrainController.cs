@@ -34,8 +34,7 @@ public class TerrainController : MonoBehaviour
       }
       else
       {
-        TerrainPart lastPart = generatedTerrainParts[generatedTerrainParts.Count - 1];
-        return lastPart;
+        return generatedTerrainParts[generatedTerrainParts.Count - 1];
       }
     }
   }
