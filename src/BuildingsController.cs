@@ -169,8 +169,7 @@ public class BuildingsController : MonoBehaviour
     static Vector3 GetBuildingSize(Building building)
     {
 
-        Vector3 size = Tools.GetScaledMeshSize(building.gameObject);
-        return size;
+        return Tools.GetScaledMeshSize(building.gameObject);
     }
 
     int generatingCalls;
@@ -257,15 +256,13 @@ public class BuildingsController : MonoBehaviour
         int rndBuilding = 0;
         if (Instance.currentEnvironment.Type == Environment.EnvironmentType.Town || Instance.currentEnvironment.Type == Environment.EnvironmentType.RiseField)
         {
-            int buildx;
             int lastbuildx;
             do
             {
                 rndBuilding = UnityEngine.Random.Range(0, Instance.buildings.Count);
-                buildx = rndBuilding;
                 lastbuildx = right ? Instance.lastRightBuilding : Instance.lastLeftBuilding;
             }
-            while (buildx == lastbuildx && Instance.buildings.Count > 1);
+            while (rndBuilding == lastbuildx && Instance.buildings.Count > 1);
         }
         else if (Instance.currentEnvironment.Type == Environment.EnvironmentType.Mountains)
         {
