@@ -105,7 +105,7 @@ public class BuildingsController : MonoBehaviour
         var partsCount = Mathf.FloorToInt(building.length / 4);
         for (int i = -partsCount; i != partsCount + 1; i++)
         {
-            if (occupiedParts.Exists(i1 => i1 == (partForPlacement + i)))
+            if (occupiedParts.Exists(occupiedPart => occupiedPart == (partForPlacement + i)))
             {
                 return true;
             }
@@ -189,14 +189,14 @@ public class BuildingsController : MonoBehaviour
         GenerateBuilding(parent, true, delta);
         GenerateBuilding(parent, false, delta);
         Instance.partsGenerated++;
-        float currentPart = Instance.currentEnvironment.period;
+        float periodBeforeSwitch = Instance.currentEnvironment.period;
 
         if (Instance.partsGenerated >= Instance.nextEnvironment)
         {
             Instance.nextEnvironment += Instance.SwitchEnvironment();
         }
 
-        Instance.nextGenerationPart += (Instance.currentEnvironment.period + currentPart)/2.0f;
+        Instance.nextGenerationPart += (Instance.currentEnvironment.period + periodBeforeSwitch)/2.0f;
         LastBuildingIndex = parent.GetComponent<TerrainPart>().IndexNumber;
     }
 
@@ -210,8 +210,8 @@ public class BuildingsController : MonoBehaviour
             mountainsSequence.Add(0);
             sequenceLenght++;
             if (mountainBuildingsCount < 2) continue;
-            int tmp = UnityEngine.Random.Range(5, 15);
-            for (int i = 0; i != tmp; i++)
+            int repeatCount = UnityEngine.Random.Range(5, 15);
+            for (int i = 0; i != repeatCount; i++)
             {
                 mountainsSequence.Add(1);
                 sequenceLenght++;
@@ -220,8 +220,8 @@ public class BuildingsController : MonoBehaviour
             mountainsSequence.Add(2);
             sequenceLenght++;
             if (mountainBuildingsCount < 5) continue;
-            tmp = UnityEngine.Random.Range(5, 15);
-            for (int i = 0; i != (tmp%2 == 0 ? tmp : tmp + 1); i++)
+            repeatCount = UnityEngine.Random.Range(5, 15);
+            for (int i = 0; i != (repeatCount%2 == 0 ? repeatCount : repeatCount + 1); i++)
             {
                 mountainsSequence.Add(i%2 == 0 && mountainBuildingsCount < 4 ? 3 : 4);
                 sequenceLenght++;
@@ -230,8 +230,8 @@ public class BuildingsController : MonoBehaviour
             mountainsSequence.Add(5);
             sequenceLenght++;
             if (mountainBuildingsCount < 8) continue;
-            tmp = UnityEngine.Random.Range(5, 15);
-            for (int i = 0; i != (tmp % 2 == 0 ? tmp : tmp + 1); i++)
+            repeatCount = UnityEngine.Random.Range(5, 15);
+            for (int i = 0; i != (repeatCount % 2 == 0 ? repeatCount : repeatCount + 1); i++)
             {
                 mountainsSequence.Add(i % 2 == 0 && mountainBuildingsCount < 7 ? 6 : 7);
                 sequenceLenght++;
@@ -239,8 +239,8 @@ public class BuildingsController : MonoBehaviour
             if (mountainBuildingsCount < 9) continue;
             mountainsSequence.Add(8);
             sequenceLenght++;
-            tmp = UnityEngine.Random.Range(1, 5);
-            for (int i = 0; i != tmp; i++)
+            repeatCount = UnityEngine.Random.Range(1, 5);
+            for (int i = 0; i != repeatCount; i++)
             {
                 mountainsSequence.Add(1);
                 sequenceLenght++;
