@@ -294,7 +294,7 @@ public class BuildingsController : MonoBehaviour
             return null;
         }
 
-        float z = (delta*2.0f - 1.0f)*4;
+        float z = (delta*2.0f - 1.0f)*TerrainController.RoadPartHalfLenght;
 
         return GenerateBuilding(parent, building,
             new Vector3((right ? 1 : -1)*(building.distance >= 0.1f ? building.distance : Instance.currentEnvironment.xDistance), 0, z), right || !building.rotateLeft ? Vector3.zero : new Vector3(0,180,0));
