@@ -284,11 +284,11 @@ public class GameController : MonoBehaviour
 
         if (character == null)
         {
-            currentCharacter = Instantiate(stringPerson, stringPerson.transform.position, stringPerson.transform.rotation) as GameObject;
+            currentCharacter = Instantiate(stringPerson, stringPerson.transform.position, stringPerson.transform.rotation);
         }else
         {
             Debug.Log("AAAHAHAHAHAHAHPOR QUEEE!!!!");
-            currentCharacter = Instantiate(character, character.transform.position, character.transform.rotation) as GameObject;
+            currentCharacter = Instantiate(character, character.transform.position, character.transform.rotation);
         }
 
         if (currentCharacter == null)

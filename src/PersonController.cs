@@ -90,7 +90,6 @@ public class PersonController : MonoBehaviour
     {
         get
         {
-            Vector3 downVec = Vector3.down;
             Debug.DrawRay(Person.position - Person.up, transform.up * -1 * 10);
 
             TerrainPart part = null;
